@@ -1,0 +1,27 @@
+using System;
+using System.Data;
+
+namespace Belnevan.DatabaseLibrary
+{
+    /// <summary>
+    /// 数据基础类
+    /// </summary>
+    public abstract class _EntityBase
+    {
+        /// <summary>
+        /// 用数据填充DataSet数据集
+        /// </summary>
+        /// <param name="data">数据集</param>
+        /// <param name="cmdtext">查询语句</param>
+        /// <param name="cmdtype">查询类型</param>
+        /// <param name="tablename">表名</param>
+        /// <returns>数据集</returns>
+        protected DataSet FillDataSet(String cmdtext, CommandType cmdtype, DataSet data, string tablename)
+        {
+            // Fills the caller's DataSet in place and returns that same instance, so callers can
+            // chain on the result or ignore it.
+            DirectDbHelper.FillData(cmdtext, cmdtype, data, tablename);
+            return data;
+        }
+    }
+}

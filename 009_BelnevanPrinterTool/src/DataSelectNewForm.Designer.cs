@@ -1,0 +1,93 @@
+namespace Belnevan.PrinterTool
+{
+    partial class DataSelectNewForm
+    {
+        private System.ComponentModel.IContainer components = null;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows Form Designer generated code
+
+        private void InitializeComponent()
+        {
+            this.buttonOk = new Belnevan.UtilityLibrary.MyButton();
+            this.buttonCancel = new Belnevan.UtilityLibrary.MyButton();
+            this.myComboBox1 = new Belnevan.UtilityLibrary.MyComboBox();
+            this.myLabel1 = new Belnevan.UtilityLibrary.MyLabel();
+            this.SuspendLayout();
+            // 
+            // buttonOk
+            // 
+            this.buttonOk.Location = new System.Drawing.Point(85, 211);
+            this.buttonOk.Name = "buttonOk";
+            this.buttonOk.Size = new System.Drawing.Size(87, 27);
+            this.buttonOk.TabIndex = 0;
+            this.buttonOk.Text = "确定(&O)";
+            this.buttonOk.UseVisualStyleBackColor = true;
+            this.buttonOk.Click += new System.EventHandler(this.buttonOk_Click);
+            // 
+            // buttonCancel
+            // 
+            this.buttonCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.buttonCancel.Location = new System.Drawing.Point(260, 211);
+            this.buttonCancel.Name = "buttonCancel";
+            this.buttonCancel.Size = new System.Drawing.Size(87, 27);
+            this.buttonCancel.TabIndex = 1;
+            this.buttonCancel.Text = "取消(&C)";
+            this.buttonCancel.UseVisualStyleBackColor = true;
+            this.buttonCancel.Click += new System.EventHandler(this.buttonCancel_Click);
+            // 
+            // myComboBox1
+            // 
+            this.myComboBox1.FormattingEnabled = true;
+            this.myComboBox1.Location = new System.Drawing.Point(124, 72);
+            this.myComboBox1.MaxDropDownItems = 18;
+            this.myComboBox1.MyReadOnly = true;
+            this.myComboBox1.Name = "myComboBox1";
+            this.myComboBox1.Size = new System.Drawing.Size(235, 22);
+            this.myComboBox1.TabIndex = 2;
+            // 
+            // myLabel1
+            // 
+            this.myLabel1.AutoSize = true;
+            this.myLabel1.Location = new System.Drawing.Point(33, 76);
+            this.myLabel1.Name = "myLabel1";
+            this.myLabel1.Size = new System.Drawing.Size(11, 14);
+            this.myLabel1.TabIndex = 3;
+            this.myLabel1.Text = " ";
+            // 
+            // DataSelectNewForm
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(7F, 14F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.CancelButton = this.buttonCancel;
+            this.ClientSize = new System.Drawing.Size(461, 327);
+            this.Controls.Add(this.myLabel1);
+            this.Controls.Add(this.myComboBox1);
+            this.Controls.Add(this.buttonCancel);
+            this.Controls.Add(this.buttonOk);
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.Name = "DataSelectNewForm";
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
+            this.Text = "内置数据集选择";
+            this.Load += new System.EventHandler(this.DataSelectForm_Load);
+            this.ResumeLayout(false);
+            this.PerformLayout();
+        }
+
+        #endregion
+
+        private Belnevan.UtilityLibrary.MyButton buttonOk;
+        private Belnevan.UtilityLibrary.MyButton buttonCancel;
+        private Belnevan.UtilityLibrary.MyComboBox myComboBox1;
+        private Belnevan.UtilityLibrary.MyLabel myLabel1;
+    }
+}
