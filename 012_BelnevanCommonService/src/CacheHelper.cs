@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Belnevan.CommonService
 {
@@ -64,6 +64,14 @@ namespace Belnevan.CommonService
             InnerCacheManager = cache;
             return InnerCacheManager;
 
+        }
+
+        /// <summary>
+        /// 已登记的缓存项（Key 到缓存项）
+        /// </summary>
+        public static IDictionary<string, MyCacheItem> CacheItems
+        {
+            get { return CacheInitHelper.CacheItems; }
         }
 
         #region 引入cachemanger包代码

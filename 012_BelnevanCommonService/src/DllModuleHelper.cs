@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.IO;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Windows.Forms;
 
 namespace Belnevan.CommonService

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Diagnostics;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Belnevan.CommonService
 {

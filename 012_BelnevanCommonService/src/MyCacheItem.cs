@@ -9,7 +9,7 @@ namespace Belnevan.CommonService
 {
     public enum MyCacheItemGetMode
     {
-        InMemory, FromXmlToMemory
+        InMemory, FromXmlToMemory, GetByParmEachTime
     }
     /// <summary>
     /// 缓存项定义
@@ -24,6 +24,8 @@ namespace Belnevan.CommonService
         /// </summary>
         private TimeSpan _dftts = CacheInitHelper.CommonIntervalTimeSpan;
         private MyCacheItemGetMode _itemGetMode = MyCacheItemGetMode.InMemory;
+        private MyCacheItemCreateMode _itemCreateMode = MyCacheItemCreateMode.Class;
+        private string _itemMemo = string.Empty;
 
         public MyCacheItem()
         {
@@ -96,6 +98,24 @@ namespace Belnevan.CommonService
         {
             get { return _itemGetMode; }
             set { _itemGetMode = value; }
+        }
+
+        /// <summary>
+        /// 缓存项的创建方式
+        /// </summary>
+        public MyCacheItemCreateMode ItemCreateMode
+        {
+            get { return _itemCreateMode; }
+            set { _itemCreateMode = value; }
+        }
+
+        /// <summary>
+        /// 缓存项说明
+        /// </summary>
+        public string ItemMemo
+        {
+            get { return _itemMemo; }
+            set { _itemMemo = value; }
         }
 
         /// <summary>
