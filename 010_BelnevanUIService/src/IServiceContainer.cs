@@ -1,9 +1,9 @@
 using System.Windows.Forms;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using DevExpress.XtraTabbedMdi;
 using DevExpress.XtraBars.Docking;
 using DevExpress.XtraEditors;
-using Microsoft.Practices.Unity;
+using Unity;
 using DevExpress.XtraBars;
 
 namespace Belnevan.UIService

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using Belnevan.CommonService;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Belnevan.UIService
 {
