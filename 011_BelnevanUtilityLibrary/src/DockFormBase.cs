@@ -144,7 +144,8 @@ namespace Belnevan.UtilityLibrary
         {
             if (null != DockPanel)
             {
-                IEnumerator<IDockContent> ie = DockPanel.Documents.GetEnumerator();
+                // 关闭文档会改变 Documents，所以先取一份副本再逐个关闭
+                IEnumerator<IDockContent> ie = new List<IDockContent>(DockPanel.Documents).GetEnumerator();
                 while (ie.MoveNext())
                 {
                     if (ie.Current == this)

@@ -22,6 +22,26 @@ namespace Belnevan.UtilityLibrary
     }
 
     /// <summary>
+    /// 单据操作状态，顺序与 BillState.BillOperationStateText 一致
+    /// </summary>
+    public enum BillOperationState
+    {
+        None,
+        View,
+        New,
+        Edit,
+        Audit,
+        CancelAudit,
+        Pick,
+        OutStockPost,
+        CancelOutStock,
+        InStockAccept,
+        CancelAccept,
+        Delete,
+        PrintPreview
+    }
+
+    /// <summary>
     /// Shows the wait cursor from construction until Dispose, which sets it back to Arrow. A null
     /// form is accepted and ignored.
     /// </summary>

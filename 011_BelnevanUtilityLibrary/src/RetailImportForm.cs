@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.OleDb;
 using System.Windows.Forms;
 using System.Diagnostics;
-using Belnevan.ExcelLibrary;
 using System.Threading;
 using System.IO;
 
