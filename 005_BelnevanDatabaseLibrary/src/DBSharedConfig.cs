@@ -1,5 +1,5 @@
 using System;
-using NativeBridge;
+using Licensing;
 
 namespace Belnevan.DatabaseLibrary
 {
@@ -141,19 +141,19 @@ namespace Belnevan.DatabaseLibrary
                 // Contains matches anywhere in the piece, and the value is taken by skipping a
                 // fixed number of leading characters. Surrounding spaces or a different letter
                 // case stop the match or shift the cut.
-                if(s.Contains(NativeLoader.DecodeBase64Unicode("cwBlAHIAdgBlAHIAPQA=")))
+                if(s.Contains(LicenseLock.DecodeBase64Unicode("cwBlAHIAdgBlAHIAPQA=")))
                 {
                     _severname = s.Substring(7);
                 }
-                if(s.Contains(NativeLoader.DecodeBase64Unicode("ZABhAHQAYQBiAGEAcwBlAD0A")))
+                if(s.Contains(LicenseLock.DecodeBase64Unicode("ZABhAHQAYQBiAGEAcwBlAD0A")))
                 {
                     _dataname = s.Substring(9);
                 }
-                if(s.Contains(NativeLoader.DecodeBase64Unicode("dQBpAGQAPQA=")))
+                if(s.Contains(LicenseLock.DecodeBase64Unicode("dQBpAGQAPQA=")))
                 {
                     _user = s.Substring(4);
                 }
-                if(s.Contains(NativeLoader.DecodeBase64Unicode("cABhAHMAcwB3AG8AcgBkAD0A")))
+                if(s.Contains(LicenseLock.DecodeBase64Unicode("cABhAHMAcwB3AG8AcgBkAD0A")))
                 {
                     _pwd = s.Substring(9);
                 }
@@ -168,10 +168,10 @@ namespace Belnevan.DatabaseLibrary
         /// <param name="intype"></param>
         public static void InitConfig(string inconnection, int intimeout, DbProviderType intype)
         {
-            // The type is assigned only after both setters have already rebuilt the manager.
+            // The type is assigned first, so the manager that both setters rebuild uses it.
+            CurrentDbType = intype;
             CurrentDbString = inconnection;
             CurrentCmdTimeout = intimeout;
-            CurrentDbType = intype;
         }
 
         #endregion

@@ -1,7 +1,7 @@
 using System;
 using System.Data;
 using System.Data.Common;
-using NativeBridge;
+using Licensing;
 
 namespace Belnevan.DatabaseLibrary
 {
@@ -324,13 +324,13 @@ namespace Belnevan.DatabaseLibrary
             DataSet retDS = new DataSet();
 
             //查询表赋值
-            DirectDbHelper.FillData(ProcName, CommandType.StoredProcedure, retDS, NativeLoader.DecodeBase64Unicode("UwBlAGwAZQBjAHQA"), parms);
+            DirectDbHelper.FillData(ProcName, CommandType.StoredProcedure, retDS, LicenseLock.DecodeBase64Unicode("UwBlAGwAZQBjAHQA"), parms);
 
             //输出表
             DataTable dtOutput = new DataTable();
-            dtOutput.TableName = NativeLoader.DecodeBase64Unicode("TwB1AHQAcAB1AHQA");
-            dtOutput.Columns.Add(NativeLoader.DecodeBase64Unicode("UABhAHIAYQBtAE4AYQBtAGUA"), typeof(string));
-            dtOutput.Columns.Add(NativeLoader.DecodeBase64Unicode("UABhAHIAYQBtAFYAYQBsAHUAZQA="), typeof(string));
+            dtOutput.TableName = LicenseLock.DecodeBase64Unicode("TwB1AHQAcAB1AHQA");
+            dtOutput.Columns.Add(LicenseLock.DecodeBase64Unicode("UABhAHIAYQBtAE4AYQBtAGUA"), typeof(string));
+            dtOutput.Columns.Add(LicenseLock.DecodeBase64Unicode("UABhAHIAYQBtAFYAYQBsAHUAZQA="), typeof(string));
             // The output table is added even when no parameters were found. In that case it has no
             // rows.
             if (parms != null)

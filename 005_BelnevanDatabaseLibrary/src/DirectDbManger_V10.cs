@@ -171,7 +171,9 @@ namespace Belnevan.DatabaseLibrary
         /// <returns></returns>
         public DbDataReader ExecuteReader(string cmdtext, CommandType cmdtype, params DbParameter[] parms)
         {
-            using (DbConnection conn = MyDbProviderManager.GetDbProviderFactory(DbInfo.DatabaseType).CreateConnection())
+            // The connection is not disposed here: it stays open for the reader, which closes it
+            // (CloseConnection). Only a failure closes it at once.
+            DbConnection conn = MyDbProviderManager.GetDbProviderFactory(DbInfo.DatabaseType).CreateConnection();
             {
                 conn.ConnectionString = DbInfo.ConnectionString;
                 DbCommand cmd = conn.CreateCommand();
@@ -187,8 +189,7 @@ namespace Belnevan.DatabaseLibrary
                     conn.Open();
                     trans = conn.BeginTransaction();
                     cmd.Transaction = trans;
-                    // CloseConnection ties the connection's lifetime to the reader. Here the using
-                    // block still disposes the connection when the method returns.
+                    // CloseConnection ties the connection's lifetime to the reader.
                     res = cmd.ExecuteReader(CommandBehavior.CloseConnection);
                     trans.Commit();
                 }
@@ -198,6 +199,7 @@ namespace Belnevan.DatabaseLibrary
                     {
                         trans.Rollback();
                     }
+                    conn.Dispose();
                     LogHelper.RunLogger(e.Message, e, cmdtext);
                 }
 
