@@ -60,6 +60,15 @@ namespace Tests
             return item;
         }
 
+        static MyDbUpdateAdapter ParmAdapter()
+        {
+            MyDbUpdateAdapter adapter = new MyDbUpdateAdapter { connString = DBSharedConfig.CurrentDbString };
+            adapter.InsertItem = Item("insert into tsysparm (cmpyid, parmid, parmvalue) values (?, ?, ?)", "cmpyid", "parmid", "parmvalue");
+            adapter.UpdateItem = Item("update tsysparm set parmvalue = ? where cmpyid = ? and parmid = ?", "parmvalue", "cmpyid", "parmid");
+            adapter.DeleteItem = Item("delete from tsysparm where cmpyid = ? and parmid = ?", "cmpyid", "parmid");
+            return adapter;
+        }
+
         static DbCommand Command(DbConnection conn, string text, params string[] sourceColumns)
         {
             DbCommand cmd = conn.CreateCommand();
@@ -197,22 +206,18 @@ namespace Tests
             DirectDbHelper.ExecuteBatchNonQuery("insert into tsysparm (cmpyid, parmid, parmvalue) values ('T005', 'P1', 'one')",
                 "insert into tsysparm (cmpyid, parmid, parmvalue) values ('T005', 'P2', 'two')");
             DataTable t = DirectDbHelper.FillData("select cmpyid, parmid, parmvalue from tsysparm where cmpyid = 'T005' order by parmid", CommandType.Text, new DataTable());
-            MyDbUpdateAdapter adapter = new MyDbUpdateAdapter { connString = DBSharedConfig.CurrentDbString };
-            adapter.InsertItem = Item("insert into tsysparm (cmpyid, parmid, parmvalue) values (?, ?, ?)", "cmpyid", "parmid", "parmvalue");
-            adapter.UpdateItem = Item("update tsysparm set parmvalue = ? where cmpyid = ? and parmid = ?", "parmvalue", "cmpyid", "parmid");
-            adapter.DeleteItem = Item("delete from tsysparm where cmpyid = ? and parmid = ?", "cmpyid", "parmid");
 
             t.Rows[0]["parmvalue"] = "changed";
             t.Rows[1].Delete();
             t.Rows.Add(Cmpy, "P3", "three");
-            Assert.True(adapter.Update(t));
+            Assert.True(ParmAdapter().Update(t));
             Assert.Equal("P1=changed;P3=three;", Parms());
 
             // a row that updates nothing rolls back the rows before it
             DirectDbHelper.ExecuteNonQuery("delete from tsysparm where cmpyid = 'T005' and parmid = 'P3'", CommandType.Text);
             t.Rows[0]["parmvalue"] = "again";
             t.Rows[1]["parmvalue"] = "lost";
-            Assert.False(adapter.Update(t));
+            Assert.False(ParmAdapter().Update(t));
             Assert.Equal("P1=changed;", Parms());
         }
 

@@ -195,7 +195,9 @@ namespace Belnevan.DatabaseLibrary
                 }
                 catch (Exception e)
                 {
-                    if (null != trans)
+                    // A reader that fails with CloseConnection has closed the connection, and its
+                    // transaction with it (Connection is then null).
+                    if (null != trans && null != trans.Connection)
                     {
                         trans.Rollback();
                     }
