@@ -6,6 +6,7 @@ namespace Belnevan.MyWebTools
     using System.Windows.Forms;
     using Belnevan.CommonService2;
     using ThoughtWorks.QRCode.Codec;
+    using Licensing;
 
     public class QRCodeForm : Form, IQRCode
     {
@@ -42,7 +43,7 @@ namespace Belnevan.MyWebTools
             bool flag = !(this.txtEncodeData.Text.Trim() == string.Empty);
             if (!flag)
             {
-                MessageBox.Show(StringDecoder.Decode("RABhAHQAYQAgAG0AdQBzAHQAIABuAG8AdAAgAGIAZQAgAGUAbQBwAHQAeQAuAA=="));
+                MessageBox.Show(LicenseLock.DecodeBase64Unicode("RABhAHQAYQAgAG0AdQBzAHQAIABuAG8AdAAgAGIAZQAgAGUAbQBwAHQAeQAuAA=="));
             }
             else
             {
@@ -51,15 +52,15 @@ namespace Belnevan.MyWebTools
 
                 // The mode is matched against the combo item text. If nothing matches, the encoder
                 // keeps the mode it was constructed with.
-                flag = !(mode == StringDecoder.Decode("QgB5AHQAZQA="));
+                flag = !(mode == LicenseLock.DecodeBase64Unicode("QgB5AHQAZQA="));
                 if (!flag)
                     enc.QRCodeEncodeMode = QRCodeEncoder.ENCODE_MODE.BYTE;
                 else {
-                    flag = !(mode == StringDecoder.Decode("QQBsAHAAaABhAE4AdQBtAGUAcgBpAGMA"));
+                    flag = !(mode == LicenseLock.DecodeBase64Unicode("QQBsAHAAaABhAE4AdQBtAGUAcgBpAGMA"));
                     if(!flag)
                         enc.QRCodeEncodeMode = QRCodeEncoder.ENCODE_MODE.ALPHA_NUMERIC;
                     else {
-                        flag = !(mode == StringDecoder.Decode("TgB1AG0AZQByAGkAYwA="));
+                        flag = !(mode == LicenseLock.DecodeBase64Unicode("TgB1AG0AZQByAGkAYwA="));
                         if(!flag)
                             enc.QRCodeEncodeMode = QRCodeEncoder.ENCODE_MODE.NUMERIC;
                     }
@@ -74,7 +75,7 @@ namespace Belnevan.MyWebTools
                 }
                 catch (Exception)
                 {
-                    MessageBox.Show(StringDecoder.Decode("SQBuAHYAYQBsAGkAZAAgAHMAaQB6AGUAIQA="));
+                    MessageBox.Show(LicenseLock.DecodeBase64Unicode("SQBuAHYAYQBsAGkAZAAgAHMAaQB6AGUAIQA="));
                     return;
                 }
                 // A failed version parse only warns and does not return, so encoding goes on with
@@ -86,18 +87,18 @@ namespace Belnevan.MyWebTools
                 }
                 catch (Exception)
                 {
-                    MessageBox.Show(StringDecoder.Decode("SQBuAHYAYQBsAGkAZAAgAHYAZQByAHMAaQBvAG4AIAAhAA=="));
+                    MessageBox.Show(LicenseLock.DecodeBase64Unicode("SQBuAHYAYQBsAGkAZAAgAHYAZQByAHMAaQBvAG4AIAAhAA=="));
                 }
                 // These strings must stay identical to the cboCorrectionLevel items; with no match
                 // the encoder's own level is used.
                 String level = this.cboCorrectionLevel.Text;
-                if (level == StringDecoder.Decode("TAA="))
+                if (level == LicenseLock.DecodeBase64Unicode("TAA="))
                     enc.QRCodeErrorCorrect = QRCodeEncoder.ERROR_CORRECTION.L;
-                else if (level == StringDecoder.Decode("TQA="))
+                else if (level == LicenseLock.DecodeBase64Unicode("TQA="))
                     enc.QRCodeErrorCorrect = QRCodeEncoder.ERROR_CORRECTION.M;
-                else if (level == StringDecoder.Decode("UQA="))
+                else if (level == LicenseLock.DecodeBase64Unicode("UQA="))
                     enc.QRCodeErrorCorrect = QRCodeEncoder.ERROR_CORRECTION.Q;
-                else if (level == StringDecoder.Decode("SAA="))
+                else if (level == LicenseLock.DecodeBase64Unicode("SAA="))
                     enc.QRCodeErrorCorrect = QRCodeEncoder.ERROR_CORRECTION.H;
                 String encodeString = this.txtEncodeData.Text;
                 Image image = enc.Encode(encodeString);
@@ -153,7 +154,7 @@ namespace Belnevan.MyWebTools
             //
             this.picEncode.BackColor = System.Drawing.Color.White;
             this.picEncode.Location = new System.Drawing.Point(28, 138);
-            this.picEncode.Name = StringDecoder.Decode("cABpAGMARQBuAGMAbwBkAGUA");
+            this.picEncode.Name = LicenseLock.DecodeBase64Unicode("cABpAGMARQBuAGMAbwBkAGUA");
             this.picEncode.Size = new System.Drawing.Size(532, 366);
             this.picEncode.TabIndex = 1;
             this.picEncode.TabStop = false;
@@ -161,17 +162,17 @@ namespace Belnevan.MyWebTools
             //txtEncodeData
             //
             this.txtEncodeData.Location = new System.Drawing.Point(28, 26);
-            this.txtEncodeData.Name = StringDecoder.Decode("dAB4AHQARQBuAGMAbwBkAGUARABhAHQAYQA=");
+            this.txtEncodeData.Name = LicenseLock.DecodeBase64Unicode("dAB4AHQARQBuAGMAbwBkAGUARABhAHQAYQA=");
             this.txtEncodeData.Size = new System.Drawing.Size(451, 21);
             this.txtEncodeData.TabIndex = 2;
             //
             //btnEncode
             //
             this.btnEncode.Location = new System.Drawing.Point(485, 24);
-            this.btnEncode.Name = StringDecoder.Decode("YgB1AHQAdABvAG4AMQA=");
+            this.btnEncode.Name = LicenseLock.DecodeBase64Unicode("YgB1AHQAdABvAG4AMQA=");
             this.btnEncode.Size = new System.Drawing.Size(75, 23);
             this.btnEncode.TabIndex = 3;
-            this.btnEncode.Text = StringDecoder.Decode("H3UQYg==");
+            this.btnEncode.Text = LicenseLock.DecodeBase64Unicode("H3UQYg==");
             this.btnEncode.UseVisualStyleBackColor = true;
             this.btnEncode.Click += new EventHandler(this.btnEncode_Click);
             //
@@ -180,12 +181,12 @@ namespace Belnevan.MyWebTools
             this.cboCorrectionLevel.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cboCorrectionLevel.FormattingEnabled = true;
             this.cboCorrectionLevel.Items.AddRange(new object[] {
-            StringDecoder.Decode("TAA="),
-            StringDecoder.Decode("TQA="),
-            StringDecoder.Decode("UQA="),
-            StringDecoder.Decode("SAA=")});
+            LicenseLock.DecodeBase64Unicode("TAA="),
+            LicenseLock.DecodeBase64Unicode("TQA="),
+            LicenseLock.DecodeBase64Unicode("UQA="),
+            LicenseLock.DecodeBase64Unicode("SAA=")});
             this.cboCorrectionLevel.Location = new System.Drawing.Point(366, 62);
-            this.cboCorrectionLevel.Name = StringDecoder.Decode("YwBiAG8AQwBvAHIAcgBlAGMAdABpAG8AbgBMAGUAdgBlAGwA");
+            this.cboCorrectionLevel.Name = LicenseLock.DecodeBase64Unicode("YwBiAG8AQwBvAHIAcgBlAGMAdABpAG8AbgBMAGUAdgBlAGwA");
             this.cboCorrectionLevel.Size = new System.Drawing.Size(95, 20);
             this.cboCorrectionLevel.TabIndex = 18;
             //
@@ -193,75 +194,75 @@ namespace Belnevan.MyWebTools
             //
             this.lblCorrectionLevel.AutoSize = true;
             this.lblCorrectionLevel.Location = new System.Drawing.Point(276, 65);
-            this.lblCorrectionLevel.Name = StringDecoder.Decode("bABhAGIAZQBsADUA");
+            this.lblCorrectionLevel.Name = LicenseLock.DecodeBase64Unicode("bABhAGIAZQBsADUA");
             this.lblCorrectionLevel.Size = new System.Drawing.Size(65, 12);
             this.lblCorrectionLevel.TabIndex = 17;
-            this.lblCorrectionLevel.Text = StringDecoder.Decode("IWhja6d+K1Ia/w==");
+            this.lblCorrectionLevel.Text = LicenseLock.DecodeBase64Unicode("IWhja6d+K1Ia/w==");
             //
             //txtSize
             //
             this.txtSize.Location = new System.Drawing.Point(366, 96);
-            this.txtSize.Name = StringDecoder.Decode("dAB4AHQAUwBpAHoAZQA=");
+            this.txtSize.Name = LicenseLock.DecodeBase64Unicode("dAB4AHQAUwBpAHoAZQA=");
             this.txtSize.Size = new System.Drawing.Size(43, 21);
             this.txtSize.TabIndex = 16;
-            this.txtSize.Text = StringDecoder.Decode("NgA=");
+            this.txtSize.Text = LicenseLock.DecodeBase64Unicode("NgA=");
             //
             //lblSize
             //
             this.lblSize.AutoSize = true;
             this.lblSize.Location = new System.Drawing.Point(277, 99);
-            this.lblSize.Name = StringDecoder.Decode("bABhAGIAZQBsADQA");
+            this.lblSize.Name = LicenseLock.DecodeBase64Unicode("bABhAGIAZQBsADQA");
             this.lblSize.Size = new System.Drawing.Size(41, 12);
             this.lblSize.TabIndex = 15;
-            this.lblSize.Text = StringDecoder.Decode("J1kPXBr/");
+            this.lblSize.Text = LicenseLock.DecodeBase64Unicode("J1kPXBr/");
             //
             //cboVersion
             //
             this.cboVersion.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cboVersion.FormattingEnabled = true;
             this.cboVersion.Items.AddRange(new object[] {
-            StringDecoder.Decode("MQA="),
-            StringDecoder.Decode("MgA="),
-            StringDecoder.Decode("MwA="),
-            StringDecoder.Decode("NAA="),
-            StringDecoder.Decode("NQA="),
-            StringDecoder.Decode("NgA="),
-            StringDecoder.Decode("NwA="),
-            StringDecoder.Decode("OAA="),
-            StringDecoder.Decode("OQA="),
-            StringDecoder.Decode("MQAwAA=="),
-            StringDecoder.Decode("MQAxAA=="),
-            StringDecoder.Decode("MQAyAA=="),
-            StringDecoder.Decode("MQAzAA=="),
-            StringDecoder.Decode("MQA0AA=="),
-            StringDecoder.Decode("MQA1AA=="),
-            StringDecoder.Decode("MQA2AA=="),
-            StringDecoder.Decode("MQA3AA=="),
-            StringDecoder.Decode("MQA4AA=="),
-            StringDecoder.Decode("MQA5AA=="),
-            StringDecoder.Decode("MgAwAA=="),
-            StringDecoder.Decode("MgAxAA=="),
-            StringDecoder.Decode("MgAyAA=="),
-            StringDecoder.Decode("MgAzAA=="),
-            StringDecoder.Decode("NAAwAA=="),
-            StringDecoder.Decode("MgA1AA=="),
-            StringDecoder.Decode("MgA2AA=="),
-            StringDecoder.Decode("MgA3AA=="),
-            StringDecoder.Decode("MgA4AA=="),
-            StringDecoder.Decode("MgA5AA=="),
-            StringDecoder.Decode("MwAwAA=="),
-            StringDecoder.Decode("MwAxAA=="),
-            StringDecoder.Decode("MwAyAA=="),
-            StringDecoder.Decode("MwAzAA=="),
-            StringDecoder.Decode("MwA0AA=="),
-            StringDecoder.Decode("MwA1AA=="),
-            StringDecoder.Decode("MwA2AA=="),
-            StringDecoder.Decode("MwA3AA=="),
-            StringDecoder.Decode("MwA4AA=="),
-            StringDecoder.Decode("MwA5AA=="),
-            StringDecoder.Decode("NAAwAA==")});
+            LicenseLock.DecodeBase64Unicode("MQA="),
+            LicenseLock.DecodeBase64Unicode("MgA="),
+            LicenseLock.DecodeBase64Unicode("MwA="),
+            LicenseLock.DecodeBase64Unicode("NAA="),
+            LicenseLock.DecodeBase64Unicode("NQA="),
+            LicenseLock.DecodeBase64Unicode("NgA="),
+            LicenseLock.DecodeBase64Unicode("NwA="),
+            LicenseLock.DecodeBase64Unicode("OAA="),
+            LicenseLock.DecodeBase64Unicode("OQA="),
+            LicenseLock.DecodeBase64Unicode("MQAwAA=="),
+            LicenseLock.DecodeBase64Unicode("MQAxAA=="),
+            LicenseLock.DecodeBase64Unicode("MQAyAA=="),
+            LicenseLock.DecodeBase64Unicode("MQAzAA=="),
+            LicenseLock.DecodeBase64Unicode("MQA0AA=="),
+            LicenseLock.DecodeBase64Unicode("MQA1AA=="),
+            LicenseLock.DecodeBase64Unicode("MQA2AA=="),
+            LicenseLock.DecodeBase64Unicode("MQA3AA=="),
+            LicenseLock.DecodeBase64Unicode("MQA4AA=="),
+            LicenseLock.DecodeBase64Unicode("MQA5AA=="),
+            LicenseLock.DecodeBase64Unicode("MgAwAA=="),
+            LicenseLock.DecodeBase64Unicode("MgAxAA=="),
+            LicenseLock.DecodeBase64Unicode("MgAyAA=="),
+            LicenseLock.DecodeBase64Unicode("MgAzAA=="),
+            LicenseLock.DecodeBase64Unicode("MgA0AA=="),
+            LicenseLock.DecodeBase64Unicode("MgA1AA=="),
+            LicenseLock.DecodeBase64Unicode("MgA2AA=="),
+            LicenseLock.DecodeBase64Unicode("MgA3AA=="),
+            LicenseLock.DecodeBase64Unicode("MgA4AA=="),
+            LicenseLock.DecodeBase64Unicode("MgA5AA=="),
+            LicenseLock.DecodeBase64Unicode("MwAwAA=="),
+            LicenseLock.DecodeBase64Unicode("MwAxAA=="),
+            LicenseLock.DecodeBase64Unicode("MwAyAA=="),
+            LicenseLock.DecodeBase64Unicode("MwAzAA=="),
+            LicenseLock.DecodeBase64Unicode("MwA0AA=="),
+            LicenseLock.DecodeBase64Unicode("MwA1AA=="),
+            LicenseLock.DecodeBase64Unicode("MwA2AA=="),
+            LicenseLock.DecodeBase64Unicode("MwA3AA=="),
+            LicenseLock.DecodeBase64Unicode("MwA4AA=="),
+            LicenseLock.DecodeBase64Unicode("MwA5AA=="),
+            LicenseLock.DecodeBase64Unicode("NAAwAA==")});
             this.cboVersion.Location = new System.Drawing.Point(96, 97);
-            this.cboVersion.Name = StringDecoder.Decode("YwBiAG8AVgBlAHIAcwBpAG8AbgA=");
+            this.cboVersion.Name = LicenseLock.DecodeBase64Unicode("YwBiAG8AVgBlAHIAcwBpAG8AbgA=");
             this.cboVersion.Size = new System.Drawing.Size(157, 20);
             this.cboVersion.TabIndex = 14;
             //
@@ -269,21 +270,21 @@ namespace Belnevan.MyWebTools
             //
             this.lblVersion.AutoSize = true;
             this.lblVersion.Location = new System.Drawing.Point(32, 101);
-            this.lblVersion.Name = StringDecoder.Decode("bABhAGIAZQBsADMA");
+            this.lblVersion.Name = LicenseLock.DecodeBase64Unicode("bABhAGIAZQBsADMA");
             this.lblVersion.Size = new System.Drawing.Size(41, 12);
             this.lblVersion.TabIndex = 13;
-            this.lblVersion.Text = StringDecoder.Decode("SHIsZxr/");
+            this.lblVersion.Text = LicenseLock.DecodeBase64Unicode("SHIsZxr/");
             //
             //cboEncoding
             //
             this.cboEncoding.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.cboEncoding.FormattingEnabled = true;
             this.cboEncoding.Items.AddRange(new object[] {
-            StringDecoder.Decode("QQBsAHAAaABhAE4AdQBtAGUAcgBpAGMA"),
-            StringDecoder.Decode("TgB1AG0AZQByAGkAYwA="),
-            StringDecoder.Decode("QgB5AHQAZQA=")});
+            LicenseLock.DecodeBase64Unicode("QQBsAHAAaABhAE4AdQBtAGUAcgBpAGMA"),
+            LicenseLock.DecodeBase64Unicode("TgB1AG0AZQByAGkAYwA="),
+            LicenseLock.DecodeBase64Unicode("QgB5AHQAZQA=")});
             this.cboEncoding.Location = new System.Drawing.Point(96, 62);
-            this.cboEncoding.Name = StringDecoder.Decode("YwBiAG8ARQBuAGMAbwBkAGkAbgBnAA==");
+            this.cboEncoding.Name = LicenseLock.DecodeBase64Unicode("YwBiAG8ARQBuAGMAbwBkAGkAbgBnAA==");
             this.cboEncoding.Size = new System.Drawing.Size(157, 20);
             this.cboEncoding.TabIndex = 12;
             //
@@ -291,10 +292,10 @@ namespace Belnevan.MyWebTools
             //
             this.lblEncoding.AutoSize = true;
             this.lblEncoding.Location = new System.Drawing.Point(32, 69);
-            this.lblEncoding.Name = StringDecoder.Decode("bABhAGIAZQBsADIA");
+            this.lblEncoding.Name = LicenseLock.DecodeBase64Unicode("bABhAGIAZQBsADIA");
             this.lblEncoding.Size = new System.Drawing.Size(41, 12);
             this.lblEncoding.TabIndex = 11;
-            this.lblEncoding.Text = StringDecoder.Decode("Fn8BeBr/");
+            this.lblEncoding.Text = LicenseLock.DecodeBase64Unicode("Fn8BeBr/");
             //
             //QRCodeForm
             //
@@ -312,9 +313,9 @@ namespace Belnevan.MyWebTools
             this.Controls.Add(this.btnEncode);
             this.Controls.Add(this.txtEncodeData);
             this.Controls.Add(this.picEncode);
-            this.Name = StringDecoder.Decode("UQBSAEMAbwBkAGUARgBvAHIAbQA=");
+            this.Name = LicenseLock.DecodeBase64Unicode("UQBSAEMAbwBkAGUARgBvAHIAbQA=");
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
-            this.Text = StringDecoder.Decode("jE70fgF4H3UQYg==");
+            this.Text = LicenseLock.DecodeBase64Unicode("jE70fgF4H3UQYg==");
             this.Load += new EventHandler(this.QRCodeForm_Load);
             ((System.ComponentModel.ISupportInitialize)(this.picEncode)).EndInit();
             this.ResumeLayout(false);
