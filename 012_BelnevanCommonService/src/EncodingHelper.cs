@@ -12,6 +12,16 @@ namespace Belnevan.CommonService
     public static class EncodingHelper
     {
         /// <summary>
+        /// Mono: the first HttpUtility call would load System.Web's configuration, which takes over
+        /// ConfigurationManager, after which app.config's appSettings and sections read as empty.
+        /// The default encoder is set here so that no configuration is loaded.
+        /// </summary>
+        static EncodingHelper()
+        {
+            System.Web.Util.HttpEncoder.Current = new System.Web.Util.HttpEncoder();
+        }
+
+        /// <summary>
         /// 使用 Base64 编码运算
         /// </summary>
         /// <param name="plainString"></param>
