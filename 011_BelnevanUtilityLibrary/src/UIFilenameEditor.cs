@@ -66,7 +66,7 @@ namespace Belnevan.UtilityLibrary
             // value unchanged.
             if (context == null || provider == null || context.Instance == null)
             {
-                return base.EditValue(provider, value);
+                return base.EditValue(context, provider, value);
             }
             FileDialog edit;
             if (context.PropertyDescriptor.Attributes[typeof(SaveFileAttribute)] == null)
