@@ -24,6 +24,7 @@ namespace Tests
         }
 
         readonly string dir = Path.Combine(Path.GetTempPath(), "cs-tests-" + Guid.NewGuid().ToString("N"));
+        readonly IUnityContainer previous = MyAppContext.MainAppContainer;
 
         public CommonServiceTests()
         {
@@ -36,7 +37,7 @@ namespace Tests
 
         public void Dispose()
         {
-            MyAppContext.MainAppContainer = null;
+            MyAppContext.MainAppContainer = previous;
             Directory.Delete(dir, true);
         }
 
