@@ -10,7 +10,7 @@ namespace Belnevan.PrinterTool
     using Belnevan.CommonService;
     using Belnevan.PrinterTool.UIReports;
     using Belnevan.UtilityLibrary;
-    using Microsoft.Practices.Unity;
+    using Unity;
 
     /// <summary>
     /// 打开打印预览窗口。
