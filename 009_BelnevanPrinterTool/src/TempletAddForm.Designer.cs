@@ -55,7 +55,6 @@ namespace Belnevan.PrinterTool
             // 
             // BtnOk
             // 
-            this.BtnOk.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.BtnOk.Location = new System.Drawing.Point(88, 82);
             this.BtnOk.Name = "BtnOk";
             this.BtnOk.Size = new System.Drawing.Size(87, 27);

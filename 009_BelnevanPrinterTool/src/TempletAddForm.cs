@@ -47,8 +47,8 @@ namespace Belnevan.PrinterTool
         /// <param name="e"></param>
         private void BtnOk_Click(object sender, EventArgs e)
         {
-            // The OK button's DialogResult is OK, so the form already holds OK when this runs.
-            // Each failed check resets it to None to keep the dialog open.
+            // The OK button has no DialogResult of its own (under Mono a button's OK closes the dialog
+            // before this handler runs), so only the successful save below closes it.
             if (DirId.Length == 0)
             {
                 MsgBoxHelper.ShowWarning("程序异常.");
