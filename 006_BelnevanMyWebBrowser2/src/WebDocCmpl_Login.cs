@@ -3,7 +3,6 @@ using System.Linq;
 using Belnevan.IECore;
 using System.Windows.Forms;
 using Belnevan.CommonService;
-using mshtml;
 
 namespace Belnevan.MyWebBrowser2
 {

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 
-using mshtml;
 
 using Belnevan.IECore;
 using Belnevan.CommonService2;
