@@ -139,7 +139,7 @@ namespace Tests
         /// Runs action; each modal window that opens meanwhile gets the next answer. Returns the texts
         /// of the message boxes shown.
         /// </summary>
-        static List<string> Modal(Action action, params Action<Form>[] answers)
+        internal static List<string> Modal(Action action, params Action<Form>[] answers)
         {
             var texts = new List<string>();
             var running = new HashSet<Form>();
