@@ -44,7 +44,10 @@ namespace Belnevan.UtilityLibrary
             set
             {
                 if (MyIsBindSourceUsed)
+                {
                     MyDataSource.DataSource = value;
+                    Rebind();
+                }
                 else
                     base.DataSource = value;
             }
@@ -56,10 +59,23 @@ namespace Belnevan.UtilityLibrary
             set
             {
                 if (MyIsBindSourceUsed)
+                {
                     MyDataSource.DataMember = value;
+                    Rebind();
+                }
                 else
                     base.DataMember = value;
             }
+        }
+
+        /// <summary>
+        /// Mono's DataGridView maps its columns to the binding source's list only as its own DataSource
+        /// is set, so a grid already shown (bound in a Load handler) would show empty cells.
+        /// </summary>
+        private void Rebind()
+        {
+            base.DataSource = null;
+            base.DataSource = MyDataSource;
         }
 
         public void AddTextBoxColumn(string dataPropertyName, string headerText, int width)
