@@ -32,7 +32,8 @@ namespace Tests
     /// </summary>
     public class PrinterToolTests : IDisposable
     {
-        const string Dir = "T009";
+        /// <summary>Its own document id a run, since runs on this machine share the database.</summary>
+        static readonly string Dir = "T009-" + System.Diagnostics.Process.GetCurrentProcess().Id;
         static readonly string Page = Path.Combine(Path.GetTempPath(), "XtraReport.png");
         static readonly Action<Form> Yes = f => f.DialogResult = DialogResult.Yes;
 
@@ -61,8 +62,8 @@ namespace Tests
         {
             foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
                 form.Close();
-            DirectDbHelper.ExecuteBatchNonQuery("delete from tsysprtlist where dirid = 'T009'", "delete from tsysprtformats where dirid = 'T009'",
-                "delete from tsysbillprintrecord where dirid = 'T009'", "delete from tsysdir where dirid like 'T009%'");
+            DirectDbHelper.ExecuteBatchNonQuery("delete from tsysprtlist where dirid = '" + Dir + "'", "delete from tsysprtformats where dirid = '" + Dir + "'",
+                "delete from tsysbillprintrecord where dirid = '" + Dir + "'", "delete from tsysdir where dirid like '" + Dir + "%'");
             CacheInitHelper.RefreshItemByKey(CacheItem_ci_tsysprtlist.CacheKey);
         }
 
@@ -107,7 +108,7 @@ namespace Tests
 
         static int Records()
         {
-            return Convert.ToInt32(Scalar("select count(*) from tsysbillprintrecord where dirid = 'T009' and billid = 'B001'"));
+            return Convert.ToInt32(Scalar("select count(*) from tsysbillprintrecord where dirid = '" + Dir + "' and billid = 'B001'"));
         }
 
         /// <summary>The print log is written on a task of its own: waits for it.</summary>
@@ -188,20 +189,20 @@ namespace Tests
         static string[] Names(ReportTempletManager manager)
         {
             return Find<DataGridView>(manager, "myDataGridView1").Rows.Cast<DataGridViewRow>()
-                .Select(r => (string)((DataRowView)r.DataBoundItem)["FmtName"] + ((bool)((DataRowView)r.DataBoundItem)["IsDefault"] ? "*" : "")).OrderBy(n => n).ToArray();
+                .Select(r => r.Cells["FmtName"].Value + ((bool)r.Cells["IsDefault"].Value ? "*" : "")).OrderBy(n => n).ToArray();
         }
 
         static void Choose(ReportTempletManager manager, string fmtName)
         {
             DataGridView grid = Find<DataGridView>(manager, "myDataGridView1");
-            grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)((DataRowView)r.DataBoundItem)["FmtName"] == fmtName).Cells[1];
+            grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells["FmtName"].Value == fmtName).Cells[1];
         }
 
         [Fact]
         public void ShowDesigner_TemplateManagerAddsRenamesSetsDefaultDeletesAndEditsInTheDesigner()
         {
             Seed("内置", "0", false, null, null);
-            DirectDbHelper.ExecuteNonQuery("update tsysprtlist set isinternal = 1 where dirid = 'T009'", CommandType.Text);
+            DirectDbHelper.ExecuteNonQuery("update tsysprtlist set isinternal = 1 where dirid = '" + Dir + "'", CommandType.Text);
             CacheInitHelper.RefreshItemByKey(CacheItem_ci_tsysprtlist.CacheKey);
             Bill.ShowDesigner(Bill7(), Dir, "测试单据");
             ReportTempletManager manager = Open<ReportTempletManager>();
@@ -218,7 +219,7 @@ namespace Tests
             Choose(manager, "模板A");
             Modal(() => Click(manager, "BtnRename"), f => { Find<TextBox>(f, "TxtNewFmtName").Text = "模板B"; Click(f, "buttonOk"); });
             Assert.Equal(new[] { "内置", "模板B" }, Names(manager));
-            Assert.Equal("", Scalar("select prtfilecontent from tsysprtformats where dirid = 'T009' and fmtname = '模板B'"));
+            Assert.Equal("", Scalar("select prtfilecontent from tsysprtformats where dirid = '" + Dir + "' and fmtname = '模板B'"));
 
             Choose(manager, "模板B");
             Modal(() => Click(manager, "buttonSetDefault"), Yes);
@@ -243,7 +244,7 @@ namespace Tests
 
             Modal(() => Click(manager, "buttonDel"), Yes);
             Assert.Equal(new[] { "内置" }, Names(manager));
-            Assert.Equal(0L, Convert.ToInt64(Scalar("select count(*) from tsysprtformats where dirid = 'T009' and fmtname = '模板B'")));
+            Assert.Equal(0L, Convert.ToInt64(Scalar("select count(*) from tsysprtformats where dirid = '" + Dir + "' and fmtname = '模板B'")));
         }
 
         [Fact]
@@ -254,7 +255,7 @@ namespace Tests
             Assert.Equal(new[] { "取模板失败，请先配置并指定默认模板。" }, Modal(() => printed = Bill.DirectPrint(Bill7(), Dir), Yes));
             Assert.False(printed);
 
-            DirectDbHelper.ExecuteNonQuery("update tsysprtlist set isdefault = 1 where dirid = 'T009'", CommandType.Text);
+            DirectDbHelper.ExecuteNonQuery("update tsysprtlist set isdefault = 1 where dirid = '" + Dir + "'", CommandType.Text);
             CacheInitHelper.RefreshItemByKey(CacheItem_ci_tsysprtlist.CacheKey);
             File.Delete(Page);
             Assert.True(Bill.DirectPrint(Bill7(), Dir));
@@ -319,8 +320,8 @@ namespace Tests
             Type opened = null;
             Modal(() => Preformat.DirectDesigner(Bill7(), Dir, "新套打"), f => { opened = f.GetType(); f.Close(); });
             Assert.Equal(typeof(ReportDesignForm), opened);
-            Assert.Equal("1", Scalar("select reporttype from tsysprtlist where dirid = 'T009' and fmtname = '新套打'"));
-            Assert.Equal("", Scalar("select prtfilecontent from tsysprtformats where dirid = 'T009' and fmtname = '新套打'"));
+            Assert.Equal("1", Scalar("select reporttype from tsysprtlist where dirid = '" + Dir + "' and fmtname = '新套打'"));
+            Assert.Equal("", Scalar("select prtfilecontent from tsysprtformats where dirid = '" + Dir + "' and fmtname = '新套打'"));
         }
 
         [Fact]
@@ -340,7 +341,7 @@ namespace Tests
             Assert.Single(Application.OpenForms.OfType<PrintPreviewForm>());            // none default: the user chooses
             Assert.Equal(1, Records());
 
-            DirectDbHelper.ExecuteNonQuery("update tsysprtlist set isdefault = 1 where dirid = 'T009' and fmtname = '唯一'", CommandType.Text);
+            DirectDbHelper.ExecuteNonQuery("update tsysprtlist set isdefault = 1 where dirid = '" + Dir + "' and fmtname = '唯一'", CommandType.Text);
             CacheInitHelper.RefreshItemByKey(CacheItem_ci_tsysprtlist.CacheKey);
             Assert.True(Preformat.DirectPrint(Bill7(), Dir, "空白", ""));
             Assert.Equal(2, RecordsAfterPrint(2));
@@ -349,8 +350,8 @@ namespace Tests
         [Fact]
         public void SkuPrtModelForm_ListsTheSubsystemsDocumentsAndTheirOtherFormats_DataSelectFormListsPrintDataSets()
         {
-            DirectDbHelper.ExecuteBatchNonQuery("insert into tsysdir (dirid, dirname, subsys) values ('T009', '测试单据', '" + MyAppContext.CurSubSysId + "')",
-                "insert into tsysdir (dirid, dirname, subsys) values ('T009X', '别的子系统', 'other')");
+            DirectDbHelper.ExecuteBatchNonQuery("insert into tsysdir (dirid, dirname, subsys) values ('" + Dir + "', '测试单据', '" + MyAppContext.CurSubSysId + "')",
+                "insert into tsysdir (dirid, dirname, subsys) values ('" + Dir + "X', '别的子系统', 'other')");
             foreach (string fmt in new[] { "格式1", "格式2", "格式3" })
                 Seed(fmt, "1", false, null, null);
             using (SkuPrtModelForm form = new SkuPrtModelForm { CurrentModel = "格式1" })
@@ -360,7 +361,7 @@ namespace Tests
                 ComboBox menu = Find<ComboBox>(form, "comboMenu");
                 string[] dirs = ((DataView)menu.DataSource).Cast<DataRowView>().Select(r => (string)r["dirid"]).ToArray();
                 Assert.Contains(Dir, dirs);
-                Assert.DoesNotContain("T009X", dirs);
+                Assert.DoesNotContain(Dir + "X", dirs);
                 menu.SelectedValue = Dir;
                 Assert.Equal(new[] { "格式2", "格式3" }, Find<ComboBox>(form, "CmxRptTemplet").Items.Cast<object>().Select(o => o.ToString()).OrderBy(n => n).ToArray());
                 Find<ComboBox>(form, "CmxRptTemplet").SelectedItem = "格式3";
