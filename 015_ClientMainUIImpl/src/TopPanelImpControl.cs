@@ -11,7 +11,9 @@ using Belnevan.CommonService;
 using Belnevan.CommonService2;
 using Belnevan.IECore;
 using Belnevan.UIService;
-using Microsoft.Practices.Unity;
+using Licensing;
+using Unity;
+using Unity.Resolution;
 using UIControlLibrary;
 
 namespace ClientMainUIImpl
@@ -117,11 +119,11 @@ namespace ClientMainUIImpl
 		private void AddFavoriteItems()
 		{
 			BarButtonItem barButtonItem = new BarButtonItem();
-			barButtonItem.Caption = BnwMQCtwER.c.AGZgPimpfdci("+22gUjBSNmXPhTlZ");
+			barButtonItem.Caption = LicenseLock.DecodeBase64Unicode("+22gUjBSNmXPhTlZ");
 			barButtonItem.ItemClick += new ItemClickEventHandler(this.OnShowCurrentPageUrl);
 			this.barItemFavorites.ItemLinks.Add(barButtonItem);
 			BarButtonItem barButtonItem2 = new BarButtonItem();
-			barButtonItem2.Caption = BnwMQCtwER.c.AGZgPimpfdci("dGUGdDZlz4U5WQ==");
+			barButtonItem2.Caption = LicenseLock.DecodeBase64Unicode("dGUGdDZlz4U5WQ==");
 			barButtonItem2.ItemClick += new ItemClickEventHandler(this.OnOrganizeFavoritesClick);
 			this.barItemFavorites.ItemLinks.Add(barButtonItem2);
 		}
@@ -135,7 +137,7 @@ namespace ClientMainUIImpl
 			{
 				IWebForm2 webForm = serviceContainer.ContainerForm.ActiveMdiChild as IWebForm2;
 				string documentTitle = webForm.ActiveBrowser.DocumentTitle;
-				if (MessageBox.Show(string.Format(BnwMQCtwER.c.AGZgPimpfdci("bniaW6BSZVE2Zc+FOVka/3sAMAB9AB//"), documentTitle), BnwMQCtwER.c.AGZgPimpfdci("0GM6eQ=="), MessageBoxButtons.YesNo) == DialogResult.Yes)
+				if (MessageBox.Show(string.Format(LicenseLock.DecodeBase64Unicode("bniaW6BSZVE2Zc+FOVka/3sAMAB9AB//"), documentTitle), LicenseLock.DecodeBase64Unicode("0GM6eQ=="), MessageBoxButtons.YesNo) == DialogResult.Yes)
 				{
 					MessageBox.Show(webForm.ActiveBrowser.Url.ToString());
 				}
@@ -144,7 +146,7 @@ namespace ClientMainUIImpl
 
 		private void OnOrganizeFavoritesClick(object sender, ItemClickEventArgs e)
 		{
-			MessageBox.Show(BnwMQCtwER.c.AGZgPimpfdci("VABPAEQATwA="));
+			MessageBox.Show(LicenseLock.DecodeBase64Unicode("VABPAEQATwA="));
 		}
 
 		public DevExpress.XtraEditors.LabelControl TopTitle
@@ -194,7 +196,7 @@ namespace ClientMainUIImpl
 						// must stay identical to the one used when the item was built.
 						string text2 = args.Item.Caption.Replace(this.skinCaptionPrefix, "");
 						UserLookAndFeel.Default.SetSkinStyle(text2);
-						this.barManager.GetController().PaintStyleName = BnwMQCtwER.c.AGZgPimpfdci("UwBrAGkAbgA=");
+						this.barManager.GetController().PaintStyleName = LicenseLock.DecodeBase64Unicode("UwBrAGkAbgA=");
 						this.myPaintStyle.Caption = args.Item.Caption;
 						this.myPaintStyle.Hint = this.myPaintStyle.Caption;
 						// An index of -1 clears any image on the skin sub-item.
@@ -257,13 +259,13 @@ namespace ClientMainUIImpl
 
 		private void OnCloseClick(object sender, EventArgs e)
 		{
-			if (DevMsgBox.Show(BnwMQCtwER.c.AGZgPimpfdci("bniaWwCQ+lH7fN9+H/8="), BnwMQCtwER.c.AGZgPimpfdci("SQBuAGYAbwByAG0AYQB0AGkAbwBuAA=="), MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) == DialogResult.Yes)
+			if (DevMsgBox.Show(LicenseLock.DecodeBase64Unicode("bniaWwCQ+lH7fN9+H/8="), LicenseLock.DecodeBase64Unicode("SQBuAGYAbwByAG0AYQB0AGkAbwBuAA=="), MessageBoxButtons.YesNo, MessageBoxIcon.Asterisk) == DialogResult.Yes)
 			{
 				IUISkin iUISkin = MyAppContext.MainAppContainer.Resolve<IUISkin>(new ResolverOverride[0]);
 				IUserConfig iUserConfig = MyAppContext.MainAppContainer.Resolve<IUserConfig>(new ResolverOverride[0]);
 				// The current skin name is stored in user config before closing, only when the
 				// user confirms.
-				iUserConfig.AddUpdate(BnwMQCtwER.c.AGZgPimpfdci("QwBfAHUAcwBlAHIAcwBrAGkAbgBuAGEAbQBlAA=="), iUISkin.GetCurrentSkinName());
+				iUserConfig.AddUpdate(LicenseLock.DecodeBase64Unicode("QwBfAHUAcwBlAHIAcwBrAGkAbgBuAGEAbQBlAA=="), iUISkin.GetCurrentSkinName());
 				this.TopPanelParentForm.Close();
 			}
 		}
@@ -356,7 +358,7 @@ namespace ClientMainUIImpl
 				iNavMenu.NavControl.Dock = DockStyle.Right;
 				// The dock side is saved as the integer value of DockStyle: 4 for Right, 3 for
 				// Left.
-				UserConfigHelper.AddUpdate(BnwMQCtwER.c.AGZgPimpfdci("QwBfAG4AYQB2AHQAcgBlAGUAZABvAGMAawA="), ((int)iNavMenu.NavControl.Dock).ToString());
+				UserConfigHelper.AddUpdate(LicenseLock.DecodeBase64Unicode("QwBfAG4AYQB2AHQAcgBlAGUAZABvAGMAawA="), ((int)iNavMenu.NavControl.Dock).ToString());
 			}
 		}
 
@@ -366,14 +368,14 @@ namespace ClientMainUIImpl
 			if (iNavMenu != null)
 			{
 				iNavMenu.NavControl.Dock = DockStyle.Left;
-				UserConfigHelper.AddUpdate(BnwMQCtwER.c.AGZgPimpfdci("QwBfAG4AYQB2AHQAcgBlAGUAZABvAGMAawA="), ((int)iNavMenu.NavControl.Dock).ToString());
+				UserConfigHelper.AddUpdate(LicenseLock.DecodeBase64Unicode("QwBfAG4AYQB2AHQAcgBlAGUAZABvAGMAawA="), ((int)iNavMenu.NavControl.Dock).ToString());
 			}
 		}
 
 		private void OnRefreshCacheClick(object sender, ItemClickEventArgs e)
 		{
 			// Answering No cancels the refresh. Any other result proceeds.
-			if (DevMsgBox.ShowQuestion(BnwMQCtwER.c.AGZgPimpfdci("bniaWzdSsGVoUeiQE39YW+FPb2Af/w=="), MessageBoxButtons.YesNo) == DialogResult.No)
+			if (DevMsgBox.ShowQuestion(LicenseLock.DecodeBase64Unicode("bniaWzdSsGVoUeiQE39YW+FPb2Af/w=="), MessageBoxButtons.YesNo) == DialogResult.No)
 			{
 				return;
 			}
@@ -413,7 +415,7 @@ namespace ClientMainUIImpl
 
 		private void OnRefreshNavMenuClick(object sender, ItemClickEventArgs e)
 		{
-			if (DevMsgBox.ShowQuestion(BnwMQCtwER.c.AGZgPimpfdci("bniaW82RsGWgUn2PEWgf/w=="), MessageBoxButtons.YesNo) == DialogResult.No)
+			if (DevMsgBox.ShowQuestion(LicenseLock.DecodeBase64Unicode("bniaW82RsGWgUn2PEWgf/w=="), MessageBoxButtons.YesNo) == DialogResult.No)
 			{
 				return;
 			}
@@ -423,7 +425,7 @@ namespace ClientMainUIImpl
 				return;
 			}
 			iNavMenu.RefreshAll();
-			PromptTextHelper.Show(BnwMQCtwER.c.AGZgPimpfdci("3INVUzdSsGWMWxBiLgA="));
+			PromptTextHelper.Show(LicenseLock.DecodeBase64Unicode("3INVUzdSsGWMWxBiLgA="));
 		}
 
 		private void OnChromeTestClick(object sender, ItemClickEventArgs e)
@@ -438,7 +440,7 @@ namespace ClientMainUIImpl
 			form.MdiParent = MyAppContext.MainAppForm;
 			form.Show();
 			form.Activate();
-			webForm.OpenText(BnwMQCtwER.c.AGZgPimpfdci("aAB0AHQAcAA6AC8ALwBzAGUALgAzADYAMAAuAGMAbgAvAHYANQAvAGkAZQBjAG8AcgBlAHQAZQBzAHQALgBoAHQAbQBsAA=="));
+			webForm.OpenText(LicenseLock.DecodeBase64Unicode("aAB0AHQAcAA6AC8ALwBzAGUALgAzADYAMAAuAGMAbgAvAHYANQAvAGkAZQBjAG8AcgBlAHQAZQBzAHQALgBoAHQAbQBsAA=="));
 		}
 
 		private void OnChatClick(object sender, ItemClickEventArgs e)
@@ -456,14 +458,14 @@ namespace ClientMainUIImpl
 			{
 				LogHelper.RunLogger(ex.Message, ex, new object[]
 				{
-					BnwMQCtwER.c.AGZgPimpfdci("SQBTAGUAcgB2AGkAYwBlAFkAYwBUAGEAbABrAA==")
+					LicenseLock.DecodeBase64Unicode("SQBTAGUAcgB2AGkAYwBlAFkAYwBUAGEAbABrAA==")
 				});
 			}
 		}
 
 		private void OnDownloadDataClick(object sender, ItemClickEventArgs e)
 		{
-			if (DevMsgBox.ShowInformation(BnwMQCtwER.c.AGZgPimpfdci("bniaWwtOfY9wZW5jH/8="), MessageBoxButtons.YesNo) == DialogResult.No)
+			if (DevMsgBox.ShowInformation(LicenseLock.DecodeBase64Unicode("bniaWwtOfY9wZW5jH/8="), MessageBoxButtons.YesNo) == DialogResult.No)
 			{
 				return;
 			}
@@ -479,9 +481,9 @@ namespace ClientMainUIImpl
 				if (flag)
 				{
 					IUserConfig iUserConfig = MyAppContext.MainAppContainer.Resolve<IUserConfig>(new ResolverOverride[0]);
-					iUserConfig.AddUpdate(BnwMQCtwER.c.AGZgPimpfdci("bABhAHMAdABkAG8AdwBuAGwAbwBhAGQAdABpAG0AZQA="), DateTime.Now.ToString(BnwMQCtwER.c.AGZgPimpfdci("eQB5AHkAeQAtAE0ATQAtAGQAZAAgAEgASAA6AG0AbQA6AHMAcwA=")));
-					PromptTextHelper.ShowNotify(BnwMQCtwER.c.AGZgPimpfdci("cGVuYwtOfY+MWxBiLgA="));
-					if (DevMsgBox.ShowInformation(BnwMQCtwER.c.AGZgPimpfdci("8l0LTn2PjFsQYgz/L2YmVGyaCk43UrBlE39YW3BlbmMf/w=="), MessageBoxButtons.YesNo) == DialogResult.Yes)
+					iUserConfig.AddUpdate(LicenseLock.DecodeBase64Unicode("bABhAHMAdABkAG8AdwBuAGwAbwBhAGQAdABpAG0AZQA="), DateTime.Now.ToString(LicenseLock.DecodeBase64Unicode("eQB5AHkAeQAtAE0ATQAtAGQAZAAgAEgASAA6AG0AbQA6AHMAcwA=")));
+					PromptTextHelper.ShowNotify(LicenseLock.DecodeBase64Unicode("cGVuYwtOfY+MWxBiLgA="));
+					if (DevMsgBox.ShowInformation(LicenseLock.DecodeBase64Unicode("8l0LTn2PjFsQYgz/L2YmVGyaCk43UrBlE39YW3BlbmMf/w=="), MessageBoxButtons.YesNo) == DialogResult.Yes)
 					{
 						CacheInitHelper.RefreshAll_AllInOneNewThd(false);
 					}
@@ -510,7 +512,7 @@ namespace ClientMainUIImpl
 			if (null == uriFromString)
 			{
 				INotifyForm iNotifyForm = MyAppContext.MainAppContainer.Resolve<INotifyForm>(new ResolverOverride[0]);
-				iNotifyForm.ShowNotify(BnwMQCtwER.c.AGZgPimpfdci("MFdAVw1OCFTVbA=="), this.textUrl);
+				iNotifyForm.ShowNotify(LicenseLock.DecodeBase64Unicode("MFdAVw1OCFTVbA=="), this.textUrl);
 				return;
 			}
 			IServiceContainer iServiceContainer = MyAppContext.MainAppContainer.Resolve<IServiceContainer>(new ResolverOverride[0]);
@@ -541,8 +543,8 @@ namespace ClientMainUIImpl
 				return;
 			}
 			BarButtonItem barButtonItem = new BarButtonItem();
-			barButtonItem.Caption = string.Format(BnwMQCtwER.c.AGZgPimpfdci("dABlAHMAdAAgAGYAYQB2AG8AdQByAGkAdABlAA=="));
-			barButtonItem.Tag = BnwMQCtwER.c.AGZgPimpfdci("dwB3AHcALgBiAGEAaQBkAHUALgBjAG8AbQA=");
+			barButtonItem.Caption = string.Format(LicenseLock.DecodeBase64Unicode("dABlAHMAdAAgAGYAYQB2AG8AdQByAGkAdABlAA=="));
+			barButtonItem.Tag = LicenseLock.DecodeBase64Unicode("dwB3AHcALgBiAGEAaQBkAHUALgBjAG8AbQA=");
 			barButtonItem.ItemClick += new ItemClickEventHandler(this.OnFavoriteItemClick);
 			this.barItemFavorites.AddItem(barButtonItem).BeginGroup = true;
 		}
@@ -631,7 +633,7 @@ namespace ClientMainUIImpl
 			this.panelControl.Controls.Add(this.btnMenu);
 			this.panelControl.Dock = DockStyle.Fill;
 			this.panelControl.Location = new Point(0, 0);
-			this.panelControl.Name = BnwMQCtwER.c.AGZgPimpfdci("cABhAG4AZQBsAEMAbwBuAHQAcgBvAGwAMQA=");
+			this.panelControl.Name = LicenseLock.DecodeBase64Unicode("cABhAG4AZQBsAEMAbwBuAHQAcgBvAGwAMQA=");
 			this.panelControl.Size = new Size(770, 49);
 			this.panelControl.TabIndex = 0;
 			this.panelControl.DoubleClick += this.OnPanelDoubleClick;
@@ -641,7 +643,7 @@ namespace ClientMainUIImpl
 			this.textUrl.IsCloseImeFull = false;
 			this.textUrl.IsUsedEnterNext = false;
 			this.textUrl.Location = new Point(198, 9);
-			this.textUrl.Name = BnwMQCtwER.c.AGZgPimpfdci("dABlAHgAdABVAHIAbAA=");
+			this.textUrl.Name = LicenseLock.DecodeBase64Unicode("dABlAHgAdABVAHIAbAA=");
 			this.textUrl.Size = new Size(227, 22);
 			this.textUrl.TabIndex = 11;
 			this.textUrl.Visible = false;
@@ -651,14 +653,14 @@ namespace ClientMainUIImpl
 			this.btnMin.BackgroundImageLayout = ImageLayout.Stretch;
 			this.btnMin.ImageLocation = ImageLocation.MiddleCenter;
 			this.btnMin.Location = new Point(675, 5);
-			this.btnMin.Name = BnwMQCtwER.c.AGZgPimpfdci("YgB0AG4ATQBpAG4A");
+			this.btnMin.Name = LicenseLock.DecodeBase64Unicode("YgB0AG4ATQBpAG4A");
 			this.btnMin.Size = new Size(22, 18);
 			this.btnMin.TabIndex = 1;
-			this.btnMin.ToolTip = BnwMQCtwER.c.AGZgPimpfdci("AGcPXBZT");
+			this.btnMin.ToolTip = LicenseLock.DecodeBase64Unicode("AGcPXBZT");
 			this.btnMin.Click += new EventHandler(this.OnMinimizeClick);
 			this.picCorpLogo.Anchor = (AnchorStyles.Top | AnchorStyles.Right);
 			this.picCorpLogo.Location = new Point(485, 5);
-			this.picCorpLogo.Name = BnwMQCtwER.c.AGZgPimpfdci("UABpAGMAQwBvAHIAcABMAG8AZwBvAA==");
+			this.picCorpLogo.Name = LicenseLock.DecodeBase64Unicode("UABpAGMAQwBvAHIAcABMAG8AZwBvAA==");
 			this.picCorpLogo.Size = new Size(121, 18);
 			this.picCorpLogo.TabIndex = 10;
 			this.picCorpLogo.TabStop = false;
@@ -666,15 +668,15 @@ namespace ClientMainUIImpl
 			this.btnMax.BackgroundImageLayout = ImageLayout.Stretch;
 			this.btnMax.ImageLocation = ImageLocation.MiddleCenter;
 			this.btnMax.Location = new Point(704, 5);
-			this.btnMax.Name = BnwMQCtwER.c.AGZgPimpfdci("YgB0AG4ATQBhAHgA");
+			this.btnMax.Name = LicenseLock.DecodeBase64Unicode("YgB0AG4ATQBhAHgA");
 			this.btnMax.Size = new Size(22, 18);
 			this.btnMax.TabIndex = 2;
-			this.btnMax.ToolTip = BnwMQCtwER.c.AGZgPimpfdci("EVQLTtiPn1M=");
+			this.btnMax.ToolTip = LicenseLock.DecodeBase64Unicode("EVQLTtiPn1M=");
 			this.btnMax.Click += new EventHandler(this.OnMaximizeClick);
 			this.btnFormIcon.BackgroundImageLayout = ImageLayout.Stretch;
 			this.btnFormIcon.ImageLocation = ImageLocation.MiddleCenter;
 			this.btnFormIcon.Location = new Point(9, 6);
-			this.btnFormIcon.Name = BnwMQCtwER.c.AGZgPimpfdci("RgBvAHIAbQBJAGMAbwA=");
+			this.btnFormIcon.Name = LicenseLock.DecodeBase64Unicode("RgBvAHIAbQBJAGMAbwA=");
 			this.btnFormIcon.Size = new Size(44, 39);
 			this.btnFormIcon.TabIndex = 5;
 			this.btnFormIcon.Click += new EventHandler(this.OnNavIconClick);
@@ -682,28 +684,28 @@ namespace ClientMainUIImpl
 			this.btnSkin.BackgroundImageLayout = ImageLayout.Stretch;
 			this.btnSkin.ImageLocation = ImageLocation.MiddleCenter;
 			this.btnSkin.Location = new Point(612, 5);
-			this.btnSkin.Name = BnwMQCtwER.c.AGZgPimpfdci("YgB0AG4AUwBrAGkAbgA=");
+			this.btnSkin.Name = LicenseLock.DecodeBase64Unicode("YgB0AG4AUwBrAGkAbgA=");
 			this.btnSkin.Size = new Size(22, 18);
 			this.btnSkin.TabIndex = 9;
-			this.btnSkin.ToolTip = BnwMQCtwER.c.AGZgPimpfdci("rnakgL6Lbn8=");
+			this.btnSkin.ToolTip = LicenseLock.DecodeBase64Unicode("rnakgL6Lbn8=");
 			this.btnSkin.Click += new EventHandler(this.OnSkinButtonClick);
 			this.btnClose.Anchor = (AnchorStyles.Top | AnchorStyles.Right);
 			this.btnClose.BackgroundImageLayout = ImageLayout.Stretch;
 			this.btnClose.ImageLocation = ImageLocation.MiddleCenter;
 			this.btnClose.Location = new Point(733, 5);
-			this.btnClose.Name = BnwMQCtwER.c.AGZgPimpfdci("YgB0AG4AQwBsAG8AcwBlAA==");
+			this.btnClose.Name = LicenseLock.DecodeBase64Unicode("YgB0AG4AQwBsAG8AcwBlAA==");
 			this.btnClose.Size = new Size(22, 18);
 			this.btnClose.TabIndex = 3;
-			this.btnClose.ToolTip = BnwMQCtwER.c.AGZgPimpfdci("c1HtlQ==");
+			this.btnClose.ToolTip = LicenseLock.DecodeBase64Unicode("c1HtlQ==");
 			this.btnClose.Click += new EventHandler(this.OnCloseClick);
 			this.btnMenu.Anchor = (AnchorStyles.Top | AnchorStyles.Right);
 			this.btnMenu.BackgroundImageLayout = ImageLayout.Stretch;
 			this.btnMenu.ImageLocation = ImageLocation.MiddleCenter;
 			this.btnMenu.Location = new Point(643, 5);
-			this.btnMenu.Name = BnwMQCtwER.c.AGZgPimpfdci("YgB0AG4ATQBlAG4AdQA=");
+			this.btnMenu.Name = LicenseLock.DecodeBase64Unicode("YgB0AG4ATQBlAG4AdQA=");
 			this.btnMenu.Size = new Size(22, 18);
 			this.btnMenu.TabIndex = 6;
-			this.btnMenu.ToolTip = BnwMQCtwER.c.AGZgPimpfdci("+3zfftyDVVM=");
+			this.btnMenu.ToolTip = LicenseLock.DecodeBase64Unicode("+3zfftyDVVM=");
 			this.btnMenu.Click += new EventHandler(this.OnMenuButtonClick);
 			this.barManager.DockControls.Add(this.barDockControlTop);
 			this.barManager.DockControls.Add(this.barDockControlBottom);
@@ -752,86 +754,86 @@ namespace ClientMainUIImpl
 			this.barDockControlRight.Dock = DockStyle.Right;
 			this.barDockControlRight.Location = new Point(770, 0);
 			this.barDockControlRight.Size = new Size(0, 49);
-			this.myPaintStyle.Caption = BnwMQCtwER.c.AGZgPimpfdci("UwBlAHQAUwBrAGkAbgA=");
-			this.myPaintStyle.Description = BnwMQCtwER.c.AGZgPimpfdci("rnakgL6Lbn8=");
+			this.myPaintStyle.Caption = LicenseLock.DecodeBase64Unicode("UwBlAHQAUwBrAGkAbgA=");
+			this.myPaintStyle.Description = LicenseLock.DecodeBase64Unicode("rnakgL6Lbn8=");
 			this.myPaintStyle.Id = 3;
-			this.myPaintStyle.Name = BnwMQCtwER.c.AGZgPimpfdci("TQB5AFAAYQBpAG4AdABTAHQAeQBsAGUA");
-			this.barButtonLeft.Caption = BnwMQCtwER.c.AGZgPimpfdci("5l25jw==");
+			this.myPaintStyle.Name = LicenseLock.DecodeBase64Unicode("TQB5AFAAYQBpAG4AdABTAHQAeQBsAGUA");
+			this.barButtonLeft.Caption = LicenseLock.DecodeBase64Unicode("5l25jw==");
 			this.barButtonLeft.Id = 4;
-			this.barButtonLeft.Name = BnwMQCtwER.c.AGZgPimpfdci("YgBhAHIAQgB1AHQAdABvAG4ATABlAGYAdAA=");
+			this.barButtonLeft.Name = LicenseLock.DecodeBase64Unicode("YgBhAHIAQgB1AHQAdABvAG4ATABlAGYAdAA=");
 			this.barButtonLeft.ItemClick += new ItemClickEventHandler(this.OnDockLeftClick);
-			this.barButtonRight.Caption = BnwMQCtwER.c.AGZgPimpfdci("81O5jw==");
+			this.barButtonRight.Caption = LicenseLock.DecodeBase64Unicode("81O5jw==");
 			this.barButtonRight.Id = 5;
-			this.barButtonRight.Name = BnwMQCtwER.c.AGZgPimpfdci("YgBhAHIAQgB1AHQAdABvAG4AUgBpAGcAaAB0AA==");
+			this.barButtonRight.Name = LicenseLock.DecodeBase64Unicode("YgBhAHIAQgB1AHQAdABvAG4AUgBpAGcAaAB0AA==");
 			this.barButtonRight.ItemClick += new ItemClickEventHandler(this.OnDockRightClick);
-			this.barButtonItem1.Caption = BnwMQCtwER.c.AGZgPimpfdci("N1KwZRN/WFs=");
+			this.barButtonItem1.Caption = LicenseLock.DecodeBase64Unicode("N1KwZRN/WFs=");
 			this.barButtonItem1.Id = 6;
-			this.barButtonItem1.Name = BnwMQCtwER.c.AGZgPimpfdci("YgBhAHIAQgB1AHQAdABvAG4ASQB0AGUAbQAxAA==");
+			this.barButtonItem1.Name = LicenseLock.DecodeBase64Unicode("YgBhAHIAQgB1AHQAdABvAG4ASQB0AGUAbQAxAA==");
 			this.barButtonItem1.ItemClick += new ItemClickEventHandler(this.OnRefreshCacheClick);
-			this.barButtonItem2.Caption = BnwMQCtwER.c.AGZgPimpfdci("LQA=");
+			this.barButtonItem2.Caption = LicenseLock.DecodeBase64Unicode("LQA=");
 			this.barButtonItem2.Id = 7;
-			this.barButtonItem2.Name = BnwMQCtwER.c.AGZgPimpfdci("YgBhAHIAQgB1AHQAdABvAG4ASQB0AGUAbQAyAA==");
-			this.barStaticItem1.Caption = BnwMQCtwER.c.AGZgPimpfdci("LQA=");
+			this.barButtonItem2.Name = LicenseLock.DecodeBase64Unicode("YgBhAHIAQgB1AHQAdABvAG4ASQB0AGUAbQAyAA==");
+			this.barStaticItem1.Caption = LicenseLock.DecodeBase64Unicode("LQA=");
 			this.barStaticItem1.Id = 8;
-			this.barStaticItem1.Name = BnwMQCtwER.c.AGZgPimpfdci("YgBhAHIAUwB0AGEAdABpAGMASQB0AGUAbQAxAA==");
+			this.barStaticItem1.Name = LicenseLock.DecodeBase64Unicode("YgBhAHIAUwB0AGEAdABpAGMASQB0AGUAbQAxAA==");
 			this.barStaticItem1.TextAlignment = StringAlignment.Near;
-			this.barToolbarsListItem1.Caption = BnwMQCtwER.c.AGZgPimpfdci("YgBhAHIAVABvAG8AbABiAGEAcgBzAEwAaQBzAHQASQB0AGUAbQAxAA==");
+			this.barToolbarsListItem1.Caption = LicenseLock.DecodeBase64Unicode("YgBhAHIAVABvAG8AbABiAGEAcgBzAEwAaQBzAHQASQB0AGUAbQAxAA==");
 			this.barToolbarsListItem1.Id = 9;
-			this.barToolbarsListItem1.Name = BnwMQCtwER.c.AGZgPimpfdci("YgBhAHIAVABvAG8AbABiAGEAcgBzAEwAaQBzAHQASQB0AGUAbQAxAA==");
-			this.barSubItem1.Caption = BnwMQCtwER.c.AGZgPimpfdci("LQA=");
+			this.barToolbarsListItem1.Name = LicenseLock.DecodeBase64Unicode("YgBhAHIAVABvAG8AbABiAGEAcgBzAEwAaQBzAHQASQB0AGUAbQAxAA==");
+			this.barSubItem1.Caption = LicenseLock.DecodeBase64Unicode("LQA=");
 			this.barSubItem1.Id = 10;
-			this.barSubItem1.Name = BnwMQCtwER.c.AGZgPimpfdci("YgBhAHIAUwB1AGIASQB0AGUAbQAxAA==");
-			this.barLinkContainerItem1.Caption = BnwMQCtwER.c.AGZgPimpfdci("LQA=");
+			this.barSubItem1.Name = LicenseLock.DecodeBase64Unicode("YgBhAHIAUwB1AGIASQB0AGUAbQAxAA==");
+			this.barLinkContainerItem1.Caption = LicenseLock.DecodeBase64Unicode("LQA=");
 			this.barLinkContainerItem1.Id = 11;
-			this.barLinkContainerItem1.Name = BnwMQCtwER.c.AGZgPimpfdci("YgBhAHIATABpAG4AawBDAG8AbgB0AGEAaQBuAGUAcgBJAHQAZQBtADEA");
-			this.barButtonItem3.Caption = BnwMQCtwER.c.AGZgPimpfdci("CZB5mA==");
+			this.barLinkContainerItem1.Name = LicenseLock.DecodeBase64Unicode("YgBhAHIATABpAG4AawBDAG8AbgB0AGEAaQBuAGUAcgBJAHQAZQBtADEA");
+			this.barButtonItem3.Caption = LicenseLock.DecodeBase64Unicode("CZB5mA==");
 			this.barButtonItem3.Id = 12;
-			this.barButtonItem3.Name = BnwMQCtwER.c.AGZgPimpfdci("YgBhAHIAQgB1AHQAdABvAG4ASQB0AGUAbQAzAA==");
+			this.barButtonItem3.Name = LicenseLock.DecodeBase64Unicode("YgBhAHIAQgB1AHQAdABvAG4ASQB0AGUAbQAzAA==");
 			this.barButtonItem3.ItemClick += new ItemClickEventHandler(this.OnPlugInConfigClick);
-			this.barButtonItem4.Caption = BnwMQCtwER.c.AGZgPimpfdci("wGjlZ/RmsGU=");
+			this.barButtonItem4.Caption = LicenseLock.DecodeBase64Unicode("wGjlZ/RmsGU=");
 			this.barButtonItem4.Id = 13;
-			this.barButtonItem4.Name = BnwMQCtwER.c.AGZgPimpfdci("YgBhAHIAQgB1AHQAdABvAG4ASQB0AGUAbQA0AA==");
+			this.barButtonItem4.Name = LicenseLock.DecodeBase64Unicode("YgBhAHIAQgB1AHQAdABvAG4ASQB0AGUAbQA0AA==");
 			this.barButtonItem4.ItemClick += new ItemClickEventHandler(this.OnCheckUpdateClick);
-			this.barButtonItem5.Caption = BnwMQCtwER.c.AGZgPimpfdci("c1GOTg==");
+			this.barButtonItem5.Caption = LicenseLock.DecodeBase64Unicode("c1GOTg==");
 			this.barButtonItem5.Id = 14;
-			this.barButtonItem5.Name = BnwMQCtwER.c.AGZgPimpfdci("YgBhAHIAQgB1AHQAdABvAG4ASQB0AGUAbQA1AA==");
+			this.barButtonItem5.Name = LicenseLock.DecodeBase64Unicode("YgBhAHIAQgB1AHQAdABvAG4ASQB0AGUAbQA1AA==");
 			this.barButtonItem5.ItemClick += new ItemClickEventHandler(this.OnAboutClick);
-			this.barButtonItem6.Caption = BnwMQCtwER.c.AGZgPimpfdci("AJD6UQ==");
+			this.barButtonItem6.Caption = LicenseLock.DecodeBase64Unicode("AJD6UQ==");
 			this.barButtonItem6.Id = 15;
-			this.barButtonItem6.Name = BnwMQCtwER.c.AGZgPimpfdci("YgBhAHIAQgB1AHQAdABvAG4ASQB0AGUAbQA2AA==");
+			this.barButtonItem6.Name = LicenseLock.DecodeBase64Unicode("YgBhAHIAQgB1AHQAdABvAG4ASQB0AGUAbQA2AA==");
 			this.barButtonItem6.ItemClick += new ItemClickEventHandler(this.OnExitClick);
-			this.barButtonItem7.Caption = BnwMQCtwER.c.AGZgPimpfdci("YgBhAHIAQgB1AHQAdABvAG4ASQB0AGUAbQA3AA==");
+			this.barButtonItem7.Caption = LicenseLock.DecodeBase64Unicode("YgBhAHIAQgB1AHQAdABvAG4ASQB0AGUAbQA3AA==");
 			this.barButtonItem7.Id = 16;
-			this.barButtonItem7.Name = BnwMQCtwER.c.AGZgPimpfdci("YgBhAHIAQgB1AHQAdABvAG4ASQB0AGUAbQA3AA==");
-			this.barButtonItem8.Caption = BnwMQCtwER.c.AGZgPimpfdci("N1KwZRFo3INVUw==");
+			this.barButtonItem7.Name = LicenseLock.DecodeBase64Unicode("YgBhAHIAQgB1AHQAdABvAG4ASQB0AGUAbQA3AA==");
+			this.barButtonItem8.Caption = LicenseLock.DecodeBase64Unicode("N1KwZRFo3INVUw==");
 			this.barButtonItem8.Id = 17;
-			this.barButtonItem8.Name = BnwMQCtwER.c.AGZgPimpfdci("YgBhAHIAQgB1AHQAdABvAG4ASQB0AGUAbQA4AA==");
+			this.barButtonItem8.Name = LicenseLock.DecodeBase64Unicode("YgBhAHIAQgB1AHQAdABvAG4ASQB0AGUAbQA4AA==");
 			this.barButtonItem8.ItemClick += new ItemClickEventHandler(this.OnRefreshNavMenuClick);
-			this.barButtonItem9.Caption = BnwMQCtwER.c.AGZgPimpfdci("YgBhAHIAQgB1AHQAdABvAG4ASQB0AGUAbQA5AA==");
+			this.barButtonItem9.Caption = LicenseLock.DecodeBase64Unicode("YgBhAHIAQgB1AHQAdABvAG4ASQB0AGUAbQA5AA==");
 			this.barButtonItem9.Id = 18;
-			this.barButtonItem9.Name = BnwMQCtwER.c.AGZgPimpfdci("YgBhAHIAQgB1AHQAdABvAG4ASQB0AGUAbQA5AA==");
-			this.barButtonItem10.Caption = BnwMQCtwER.c.AGZgPimpfdci("QwBoAHIAbwBtAGUAS23Viw==");
+			this.barButtonItem9.Name = LicenseLock.DecodeBase64Unicode("YgBhAHIAQgB1AHQAdABvAG4ASQB0AGUAbQA5AA==");
+			this.barButtonItem10.Caption = LicenseLock.DecodeBase64Unicode("QwBoAHIAbwBtAGUAS23Viw==");
 			this.barButtonItem10.Id = 19;
-			this.barButtonItem10.Name = BnwMQCtwER.c.AGZgPimpfdci("YgBhAHIAQgB1AHQAdABvAG4ASQB0AGUAbQAxADAA");
+			this.barButtonItem10.Name = LicenseLock.DecodeBase64Unicode("YgBhAHIAQgB1AHQAdABvAG4ASQB0AGUAbQAxADAA");
 			this.barButtonItem10.ItemClick += new ItemClickEventHandler(this.OnChromeTestClick);
-			this.barButtonItem11.Caption = BnwMQCtwER.c.AGZgPimpfdci("T23IiWhWhVE4aEtt1Ys=");
+			this.barButtonItem11.Caption = LicenseLock.DecodeBase64Unicode("T23IiWhWhVE4aEtt1Ys=");
 			this.barButtonItem11.Id = 20;
-			this.barButtonItem11.Name = BnwMQCtwER.c.AGZgPimpfdci("YgBhAHIAQgB1AHQAdABvAG4ASQB0AGUAbQAxADEA");
+			this.barButtonItem11.Name = LicenseLock.DecodeBase64Unicode("YgBhAHIAQgB1AHQAdABvAG4ASQB0AGUAbQAxADEA");
 			this.barButtonItem11.ItemClick += new ItemClickEventHandler(this.OnIECoreTestClick);
-			this.barButtonItem12.Caption = BnwMQCtwER.c.AGZgPimpfdci("SoApWW+P9k4=");
+			this.barButtonItem12.Caption = LicenseLock.DecodeBase64Unicode("SoApWW+P9k4=");
 			this.barButtonItem12.Id = 20;
-			this.barButtonItem12.Name = BnwMQCtwER.c.AGZgPimpfdci("YgBhAHIAQgB1AHQAdABvAG4ASQB0AGUAbQAxADIA");
+			this.barButtonItem12.Name = LicenseLock.DecodeBase64Unicode("YgBhAHIAQgB1AHQAdABvAG4ASQB0AGUAbQAxADIA");
 			this.barButtonItem12.ItemClick += new ItemClickEventHandler(this.OnChatClick);
-			this.barButtonItem13.Caption = BnwMQCtwER.c.AGZgPimpfdci("YgBhAHIAQgB1AHQAdABvAG4ASQB0AGUAbQAxADMA");
+			this.barButtonItem13.Caption = LicenseLock.DecodeBase64Unicode("YgBhAHIAQgB1AHQAdABvAG4ASQB0AGUAbQAxADMA");
 			this.barButtonItem13.Id = 21;
-			this.barButtonItem13.Name = BnwMQCtwER.c.AGZgPimpfdci("YgBhAHIAQgB1AHQAdABvAG4ASQB0AGUAbQAxADMA");
-			this.barButtonItem14.Caption = BnwMQCtwER.c.AGZgPimpfdci("C059j3BlbmM=");
+			this.barButtonItem13.Name = LicenseLock.DecodeBase64Unicode("YgBhAHIAQgB1AHQAdABvAG4ASQB0AGUAbQAxADMA");
+			this.barButtonItem14.Caption = LicenseLock.DecodeBase64Unicode("C059j3BlbmM=");
 			this.barButtonItem14.Id = 22;
-			this.barButtonItem14.Name = BnwMQCtwER.c.AGZgPimpfdci("YgBhAHIAQgB1AHQAdABvAG4ASQB0AGUAbQAxADQA");
+			this.barButtonItem14.Name = LicenseLock.DecodeBase64Unicode("YgBhAHIAQgB1AHQAdABvAG4ASQB0AGUAbQAxADQA");
 			this.barButtonItem14.ItemClick += new ItemClickEventHandler(this.OnDownloadDataClick);
-			this.barItemFavorites.Caption = BnwMQCtwER.c.AGZgPimpfdci("NmXPhTlZ");
+			this.barItemFavorites.Caption = LicenseLock.DecodeBase64Unicode("NmXPhTlZ");
 			this.barItemFavorites.Id = 23;
-			this.barItemFavorites.Name = BnwMQCtwER.c.AGZgPimpfdci("YgBhAHIASQB0AGUAbQBfAEsASgBKAA==");
+			this.barItemFavorites.Name = LicenseLock.DecodeBase64Unicode("YgBhAHIASQB0AGUAbQBfAEsASgBKAA==");
 			this.barItemFavorites.Popup += new EventHandler(this.OnFavoritesPopup);
 			LinksInfo linksInfo = this.popupMenuSys.LinksPersistInfo;
 			linksInfo.AddRange(new LinkPersistInfo[]
@@ -849,9 +851,9 @@ namespace ClientMainUIImpl
 				new LinkPersistInfo(this.barButtonItem6, true)
 			});
 			this.popupMenuSys.Manager = this.barManager;
-			this.popupMenuSys.Name = BnwMQCtwER.c.AGZgPimpfdci("cABvAHAAdQBwAE0AZQBuAHUAUwB5AHMA");
+			this.popupMenuSys.Name = LicenseLock.DecodeBase64Unicode("cABvAHAAdQBwAE0AZQBuAHUAUwB5AHMA");
 			this.popupMenuSkins.Manager = this.barManager;
-			this.popupMenuSkins.Name = BnwMQCtwER.c.AGZgPimpfdci("cABvAHAAdQBwAE0AZQBuAHUAUwBrAGkAbgBzAA==");
+			this.popupMenuSkins.Name = LicenseLock.DecodeBase64Unicode("cABvAHAAdQBwAE0AZQBuAHUAUwBrAGkAbgBzAA==");
 			base.AutoScaleDimensions = new SizeF(7f, 14f);
 			base.AutoScaleMode = AutoScaleMode.Font;
 			base.Controls.Add(this.panelControl);
@@ -859,7 +861,7 @@ namespace ClientMainUIImpl
 			base.Controls.Add(this.barDockControlRight);
 			base.Controls.Add(this.barDockControlBottom);
 			base.Controls.Add(this.barDockControlTop);
-			base.Name = BnwMQCtwER.c.AGZgPimpfdci("VABvAHAAUABhAG4AZQBsAEkAbQBwAEMAbwBuAHQAcgBvAGwA");
+			base.Name = LicenseLock.DecodeBase64Unicode("VABvAHAAUABhAG4AZQBsAEkAbQBwAEMAbwBuAHQAcgBvAGwA");
 			base.Size = new Size(770, 49);
 			((ISupportInitialize)this.panelControl).EndInit();
 			this.panelControl.ResumeLayout(false);

@@ -1,0 +1,85 @@
+using System;
+using System.Configuration;
+using System.Windows.Forms;
+using Belnevan.CommonService;
+using Belnevan.CommonService2;
+using Belnevan.DatabaseLibrary;
+using Belnevan.MyWebTools;
+using Belnevan.PrinterTool;
+using Belnevan.PrinterTool.UIReports;
+using Belnevan.UIService;
+using CachingLibrary;
+using ClientMainUIImpl;
+using Common.IBLL;
+using UIControlLibrary;
+using UISkinLibrary;
+using Unity;
+using Unity.Lifetime;
+
+namespace ClientMain
+{
+    public static class Program
+    {
+        [STAThread]
+        public static void Main()
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            MainForm mainForm = Start();
+            Application.Run(mainForm);
+            CacheHelper.Dispose();
+        }
+
+        /// <summary>
+        /// Creates the container with the parts' services, the database settings and the main
+        /// window, and composes the window.
+        /// </summary>
+        public static MainForm Start()
+        {
+            IUnityContainer container = new UnityContainer();
+            MyAppContext.MainAppContainer = container;
+            RegisterServices(container);
+
+            DBSharedConfig.InitConfig(ConfigurationManager.ConnectionStrings["ClientMain"].ConnectionString,
+                DBSharedConfig.CurrentCmdTimeout,
+                (DbProviderType)Enum.Parse(typeof(DbProviderType), ConfigurationManager.AppSettings["DbProviderType"]));
+
+            MainForm mainForm = new MainForm(container);
+            MyAppContext.MainAppForm = mainForm;
+            container.RegisterInstance<IServiceContainer>(mainForm);
+            container.RegisterInstance<IMainUIPresenter>(mainForm);
+            mainForm.UIComposite();
+            return mainForm;
+        }
+
+        private static void RegisterServices(IUnityContainer container)
+        {
+            container.RegisterType<IMyCache, MyCacheManager>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IUISkin, UISkinImpl>(new ContainerControlledLifetimeManager());
+            container.RegisterType<ITopPanel, TopPanelImpControl>(new ContainerControlledLifetimeManager());
+            container.RegisterType<INavMenu, NavMenuImpControl>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IMainStatusBar, MainStatusBarImpl>(new ContainerControlledLifetimeManager());
+            container.RegisterType<INotifyForm, NotifyForm>();
+            container.RegisterType<IAppAbout, AboutForm>();
+            container.RegisterType<IAppUpdate, AppUpdateImpl>();
+            container.RegisterType<IUserConfig, UserConfigImpl>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IMyLog, TextFileLogImpl>("TextFile", new ContainerControlledLifetimeManager());
+            container.RegisterType<IQRCode, QRCodeForm>();
+
+            // The business services run on the program's database under every network mode's name:
+            // the remote modes' servers can't be had here.
+            container.RegisterType<IBLLFinder, BLLFinder>();
+            foreach (string name in new string[] { null, "LANDIRECT", "WCFSERVICE", "SQLITELOCAL" })
+            {
+                container.RegisterType<IBLL_SQLHelper, BLL_SQLHelper>(name);
+                container.RegisterType<IBLL_TD_TSysPrtListData, BLL_TD_TSysPrtListData>(name);
+                container.RegisterType<IBLL_TD_TSysBillPrintRecordData, BLL_TD_TSysBillPrintRecordData>(name);
+            }
+            container.RegisterType<IBillPrint, BillPrintImpl>();
+            container.RegisterType<IPreformatPrint, PreformatPrintImpl>();
+            container.RegisterType<IUIReportPersistenceProvider, DBUIReportPersistenceProvider>();
+
+            CacheInitHelper.Register(new CacheItem_ci_tsysprtlist(), new CacheItem_ci_tsysparm());
+        }
+    }
+}
