@@ -30,7 +30,15 @@ namespace Tests
 
         public StartTests()
         {
+            ForgetSavedLayout();
             Open();
+        }
+
+        static void ForgetSavedLayout()
+        {
+            UserConfigImpl userConfig = new UserConfigImpl();
+            userConfig.Delete(UserConfigHelper.C_userskinname);
+            userConfig.Delete(UserConfigHelper.C_navtreedock);
         }
 
         void Open()
@@ -49,8 +57,7 @@ namespace Tests
         public void Dispose()
         {
             form.Dispose();
-            UserConfigHelper.Delete(UserConfigHelper.C_userskinname);
-            UserConfigHelper.Delete(UserConfigHelper.C_navtreedock);
+            ForgetSavedLayout();
         }
 
         TopPanelImpControl TopPanel
@@ -125,7 +132,8 @@ namespace Tests
             BarItem coffee = skins.ItemLinks.Select(l => l.Item).Single(i => i.Caption.EndsWith(": Coffee"));
             ClickItem(coffee);
             Assert.Equal("Coffee", skin.GetCurrentSkinName());
-            Assert.NotEqual(before, TopPanel.BackColor);
+            Color coffeeColor = TopPanel.BackColor;
+            Assert.NotEqual(before, coffeeColor);
 
             SimpleButtonClick("btnClose", No);
             Assert.True(form.Visible);
@@ -137,6 +145,7 @@ namespace Tests
             skin.SetSkinName(skin.GetAllSkinName()[0]);
             Reopen();
             Assert.Equal("Coffee", form.UnityContainer.Resolve<IUISkin>().GetCurrentSkinName());
+            Assert.Equal(coffeeColor, TopPanel.BackColor);
         }
 
         void SimpleButtonClick(string name, params Action<Form>[] answers)

@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using System.Windows.Forms;
 
 namespace Belnevan.CommonService
 {
@@ -42,11 +43,24 @@ namespace Belnevan.CommonService
             return null;
         }
 
-        /// <summary>加载缓存项的数据到缓存，按间隔过期，过期时由 item.InvokeRefresh 重新加载。</summary>
+        /// <summary>
+        /// 加载缓存项的数据到缓存，按间隔过期，过期时由 item.InvokeRefresh 重新加载。
+        /// The cache hands an item's expiry to the thread that added it; an item loaded on another thread is
+        /// added on the main window's thread, which runs a message loop.
+        /// </summary>
         public static void AddInternal(MyCacheItem item, TimeSpan span)
         {
             object value = item.Refresh();
-            CacheHelper.AddWithIntervalTime(item.Key, value, span, new EventHandler(item.InvokeRefresh));
+            Action add = () => CacheHelper.AddWithIntervalTime(item.Key, value, span, new EventHandler(item.InvokeRefresh));
+            Form mainForm = MyAppContext.MainAppForm;
+            if (null != mainForm && mainForm.IsHandleCreated && mainForm.InvokeRequired)
+            {
+                mainForm.Invoke(add);
+            }
+            else
+            {
+                add();
+            }
         }
 
         /// <summary>重新加载指定 Key 的缓存项；未登记的 Key 不做任何事。</summary>

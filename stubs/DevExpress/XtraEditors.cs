@@ -15,6 +15,13 @@ namespace DevExpress.XtraEditors
         {
             SkinPainter.Paint(this);
         }
+
+        /// <summary>A form made before the skin changed takes the active skin as it opens.</summary>
+        protected override void OnLoad(System.EventArgs e)
+        {
+            SkinPainter.PaintTree(this);
+            base.OnLoad(e);
+        }
     }
 
     public class XtraUserControl : UserControl
