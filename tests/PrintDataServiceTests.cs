@@ -24,9 +24,7 @@ namespace Tests
 
         public PrintDataServiceTests()
         {
-            MyAppContext.MainAppContainer = Register(new UnityContainer());
-            DBSharedConfig.InitConfig(ConfigurationManager.ConnectionStrings["ClientMain"].ConnectionString, DBSharedConfig.CurrentCmdTimeout,
-                (DbProviderType)Enum.Parse(typeof(DbProviderType), ConfigurationManager.AppSettings["DbProviderType"]));
+            Program.CreateContainer();
             Dispose();
         }
 
@@ -36,19 +34,6 @@ namespace Tests
             MyAppContext.CurAccessMode = NetworkAccessMode.RemoteAddLocalDb;
             DirectDbHelper.ExecuteBatchNonQuery("delete from tsysprtlist where dirid = 'T011'", "delete from tsysprtformats where dirid = 'T011'",
                 "delete from tsysbillprintrecord where dirid = 'T011'");
-        }
-
-        /// <summary>The start's registrations: the finder, and each service under every name UnityInvoker gives.</summary>
-        static IUnityContainer Register(IUnityContainer c)
-        {
-            c.RegisterType<IBLLFinder, BLLFinder>();
-            foreach (string name in new[] { null, "LANDIRECT", "WCFSERVICE", "SQLITELOCAL" })
-            {
-                c.RegisterType<IBLL_SQLHelper, BLL_SQLHelper>(name);
-                c.RegisterType<IBLL_TD_TSysPrtListData, BLL_TD_TSysPrtListData>(name);
-                c.RegisterType<IBLL_TD_TSysBillPrintRecordData, BLL_TD_TSysBillPrintRecordData>(name);
-            }
-            return c;
         }
 
         /// <summary>As CacheItem_ci_tsysprtlist.Refresh: the whole list, merged into a new typed set.</summary>

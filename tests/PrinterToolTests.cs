@@ -39,22 +39,7 @@ namespace Tests
 
         public PrinterToolTests()
         {
-            IUnityContainer c = new UnityContainer();
-            c.RegisterType<IMyCache, MyCacheManager>(new ContainerControlledLifetimeManager());
-            c.RegisterType<IBLLFinder, BLLFinder>();
-            foreach (string name in new[] { null, "LANDIRECT", "WCFSERVICE", "SQLITELOCAL" })
-            {
-                c.RegisterType<IBLL_SQLHelper, BLL_SQLHelper>(name);
-                c.RegisterType<IBLL_TD_TSysPrtListData, BLL_TD_TSysPrtListData>(name);
-                c.RegisterType<IBLL_TD_TSysBillPrintRecordData, BLL_TD_TSysBillPrintRecordData>(name);
-            }
-            c.RegisterType<IBillPrint, BillPrintImpl>();
-            c.RegisterType<IPreformatPrint, PreformatPrintImpl>();
-            c.RegisterType<IUIReportPersistenceProvider, DBUIReportPersistenceProvider>();
-            MyAppContext.MainAppContainer = c;
-            CacheInitHelper.Register(new CacheItem_ci_tsysprtlist());
-            DBSharedConfig.InitConfig(ConfigurationManager.ConnectionStrings["ClientMain"].ConnectionString, DBSharedConfig.CurrentCmdTimeout,
-                (DbProviderType)Enum.Parse(typeof(DbProviderType), ConfigurationManager.AppSettings["DbProviderType"]));
+            Program.CreateContainer();
             Dispose();
         }
 

@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Belnevan.CommonService2;
 using Belnevan.MyWebTools;
+using ClientMain;
 using Unity;
 using Xunit;
 using ZXing;
@@ -16,8 +17,7 @@ namespace Tests
     {
         const BindingFlags Hidden = BindingFlags.Instance | BindingFlags.Static | BindingFlags.NonPublic;
 
-        // Registered as the program's start registers it.
-        readonly IUnityContainer container = new UnityContainer().RegisterType<IQRCode, QRCodeForm>();
+        readonly IUnityContainer container = Program.CreateContainer();
         readonly IQRCode qr;
         readonly List<string> warnings = new List<string>();
 

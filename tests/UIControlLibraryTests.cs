@@ -27,16 +27,7 @@ namespace Tests
     {
         public UIControlLibraryTests()
         {
-            // The start's registrations: the cache, the finder and the SQL service, and the cache item.
-            IUnityContainer c = new UnityContainer();
-            c.RegisterType<IMyCache, MyCacheManager>(new ContainerControlledLifetimeManager());
-            c.RegisterType<IBLLFinder, BLLFinder>();
-            foreach (string name in new[] { null, "LANDIRECT", "WCFSERVICE", "SQLITELOCAL" })
-                c.RegisterType<IBLL_SQLHelper, BLL_SQLHelper>(name);
-            MyAppContext.MainAppContainer = c;
-            CacheInitHelper.Register(new CacheItem_ci_tsysparm());
-            DBSharedConfig.InitConfig(ConfigurationManager.ConnectionStrings["ClientMain"].ConnectionString, DBSharedConfig.CurrentCmdTimeout,
-                (DbProviderType)Enum.Parse(typeof(DbProviderType), ConfigurationManager.AppSettings["DbProviderType"]));
+            Program.CreateContainer();
         }
 
         /// <summary>Shows a modal window; each modal window that opens meanwhile gets the next step.</summary>

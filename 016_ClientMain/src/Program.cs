@@ -31,10 +31,23 @@ namespace ClientMain
         }
 
         /// <summary>
-        /// Creates the container with the parts' services, the database settings and the main
-        /// window, and composes the window.
+        /// Creates the main window on the program's container and composes it.
         /// </summary>
         public static MainForm Start()
+        {
+            IUnityContainer container = CreateContainer();
+            MainForm mainForm = new MainForm(container);
+            MyAppContext.MainAppForm = mainForm;
+            container.RegisterInstance<IServiceContainer>(mainForm);
+            container.RegisterInstance<IMainUIPresenter>(mainForm);
+            mainForm.UIComposite();
+            return mainForm;
+        }
+
+        /// <summary>
+        /// The program's container, with the parts' services and the database settings of app.config.
+        /// </summary>
+        public static IUnityContainer CreateContainer()
         {
             IUnityContainer container = new UnityContainer();
             MyAppContext.MainAppContainer = container;
@@ -43,13 +56,7 @@ namespace ClientMain
             DBSharedConfig.InitConfig(ConfigurationManager.ConnectionStrings["ClientMain"].ConnectionString,
                 DBSharedConfig.CurrentCmdTimeout,
                 (DbProviderType)Enum.Parse(typeof(DbProviderType), ConfigurationManager.AppSettings["DbProviderType"]));
-
-            MainForm mainForm = new MainForm(container);
-            MyAppContext.MainAppForm = mainForm;
-            container.RegisterInstance<IServiceContainer>(mainForm);
-            container.RegisterInstance<IMainUIPresenter>(mainForm);
-            mainForm.UIComposite();
-            return mainForm;
+            return container;
         }
 
         private static void RegisterServices(IUnityContainer container)
