@@ -9,6 +9,7 @@ using Belnevan.CommonService2;
 using Belnevan.IECore;
 using Belnevan.MyWebBrowser2;
 using Belnevan.UIService;
+using ClientMainUIImpl;
 using Unity;
 using Unity.Lifetime;
 using Xunit;
@@ -18,16 +19,6 @@ namespace Tests
     public class WebBrowserTests : IDisposable
     {
         const BindingFlags Hidden = BindingFlags.Instance | BindingFlags.NonPublic;
-
-        // Stands in for the program's notice until the start lands; keeps what is shown.
-        public class Notices : INotifyForm
-        {
-            public readonly List<string> Shown = new List<string>();
-            public Form MsgForm { get { return null; } }
-            public void ShowNotify(string message) { Shown.Add(message); }
-            public void ShowNotify(string message, Control control) { Shown.Add(message); }
-            public void ShowNotify_ManualClose(string message) { Shown.Add(message); }
-        }
 
         // A processor of the test's own, to see when the form runs the processors.
         public class Recorder : IWebDocCompletedProcessor
@@ -41,13 +32,12 @@ namespace Tests
         readonly Form previousForm = MyAppContext.MainAppForm;
         readonly string dir = Path.Combine(Path.GetTempPath(), "webbrowsertests-" + Guid.NewGuid().ToString("N"));
         readonly IUnityContainer c = new UnityContainer();
-        readonly Notices notices = new Notices();
         readonly Form mainForm = new Form { IsMdiContainer = true };
 
         public WebBrowserTests()
         {
             c.RegisterInstance<IUserConfig>(new UserConfigImpl { ConfigFile = Path.Combine(dir, "UserConfig.xml") });
-            c.RegisterInstance<INotifyForm>(notices);
+            c.RegisterType<INotifyForm, NotifyForm>();
             // Registered as the program's start registers them.
             c.RegisterType<IWebForm2, WebForm>();
             c.RegisterType<IWebForm, WebForm>();
@@ -73,6 +63,24 @@ namespace Tests
             if (Directory.Exists(dir)) Directory.Delete(dir, true);
         }
 
+        // The notices shown, closed once read.
+        static List<string> Notices()
+        {
+            List<NotifyForm> shown = Application.OpenForms.OfType<NotifyForm>().ToList();
+            List<string> texts = shown.Select(f => f.Controls.OfType<Label>().Single().Text).ToList();
+            shown.ForEach(f => f.Close());
+            return texts;
+        }
+
+        // A system menu item of the top panel, clicked.
+        static void Click(string handler)
+        {
+            using (TopPanelImpControl topPanel = new TopPanelImpControl())
+            {
+                typeof(TopPanelImpControl).GetMethod(handler, Hidden).Invoke(topPanel, new object[] { null, null });
+            }
+        }
+
         static string Address(IWebForm2 form)
         {
             return ((Form)form).Controls.OfType<ToolStrip>().Single().Items.OfType<ToolStripSpringTextBox>().Single().Text;
@@ -83,13 +91,15 @@ namespace Tests
         {
             IPlugInConfig config = c.Resolve<IPlugInConfig>();
             CheckedListBox list = config.PlugForm.Controls.OfType<CheckedListBox>().Single();
-            Assert.Equal(new[] { "aspxlogin", "phplogin", "machineinfo", "dcuberegister", "lodopregister", "mwrfreaderregister", "sonicwavenfcregister", "iecacheclear" },
-                list.Items.Cast<string>());
-            Assert.Equal(8, list.CheckedItems.Count);
-
-            config.PlugForm.Show();
-            list.SetItemChecked(list.Items.IndexOf("iecacheclear"), false);
-            config.PlugForm.Close();
+            PrinterToolTests.Modal(() => Click("OnPlugInConfigClick"), form =>
+            {
+                Assert.Same(config.PlugForm, form);
+                Assert.Equal(new[] { "aspxlogin", "phplogin", "machineinfo", "dcuberegister", "lodopregister", "mwrfreaderregister", "sonicwavenfcregister", "iecacheclear" },
+                    list.Items.Cast<string>());
+                Assert.Equal(8, list.CheckedItems.Count);
+                list.SetItemChecked(list.Items.IndexOf("iecacheclear"), false);
+                form.Controls.OfType<Button>().Single().PerformClick();
+            });
 
             Assert.False(config.GetPlugInStatus("iecacheclear"));
             Assert.True(config.GetPlugInStatus("aspxlogin"));
@@ -106,18 +116,13 @@ namespace Tests
         [Fact]
         public void IECoreTest_OpensTheWebFormAsMdiChild_AndHandsItTheText()
         {
-            // As the top panel's IE-core test item does it.
-            IWebForm2 webForm = c.Resolve<IWebForm2>();
-            Form form = webForm as Form;
-            form.Tag = null;
-            form.MdiParent = MyAppContext.MainAppForm;
-            form.Show();
-            form.Activate();
-            webForm.OpenText("http://example.com/iecoretest.html");
+            Click("OnIECoreTestClick");
 
-            Assert.Same(form, mainForm.ActiveMdiChild);
+            IWebForm2 webForm = (IWebForm2)mainForm.ActiveMdiChild;
             Assert.IsType<ExtendedWebBrowser>(webForm.ActiveBrowser);
-            Assert.StartsWith("http://example.com/iecoretest.html?extimeticks=", Address(webForm));
+            string text = (string)typeof(TopPanelImpControl).Assembly.GetType("Licensing.LicenseLock").GetMethod("DecodeBase64Unicode", BindingFlags.Static | BindingFlags.NonPublic)
+                .Invoke(null, new object[] { "aAB0AHQAcAA6AC8ALwBzAGUALgAzADYAMAAuAGMAbgAvAHYANQAvAGkAZQBjAG8AcgBlAHQAZQBzAHQALgBoAHQAbQBsAA==" });
+            Assert.StartsWith(text + "?extimeticks=", Address(webForm));
 
             webForm.OpenText("no address");
             Assert.Equal("no address", Address(webForm));
@@ -171,7 +176,7 @@ namespace Tests
             // Here no page completes: the event is raised as the browser raises it. The page processors find no document.
             completed.Invoke(webForm.ActiveBrowser, new object[] { new WebBrowserDocumentCompletedEventArgs(new Uri("http://example.com/login.aspx?url=a")) });
             Assert.Equal(new[] { webForm.ActiveBrowser }, recorder.Runs);
-            Assert.Empty(notices.Shown);
+            Assert.Empty(Notices());
 
             UserConfigHelper.AddUpdate(PlugInConfigForm.C_PlugInPrefix + "recorder", "False");
             completed.Invoke(webForm.ActiveBrowser, new object[] { new WebBrowserDocumentCompletedEventArgs(new Uri("http://example.com/")) });
@@ -190,7 +195,7 @@ namespace Tests
                     Assert.False(processor.DoProcessor(browser, null));
                     Assert.False(processor.DoProcessor(null, null));
                 }
-                Assert.Empty(notices.Shown);
+                Assert.Empty(Notices());
 
                 // A page that carries the control: the control isn't registered here, so each registers it.
                 foreach (CompletedProcessor_ActiveXBase processor in processors)
@@ -200,7 +205,7 @@ namespace Tests
                     Assert.True((bool)typeof(CompletedProcessor_ActiveXBase).GetMethod("DoRegister", Hidden).Invoke(processor, new object[] { browser }));
                 }
             }
-            Assert.Equal(new[] { "DCUBE控件重新注册.", "LODOP控件重新注册.", "MwRFReader控件重新注册.", "SonicWaveNFC控件重新注册." }, notices.Shown);
+            Assert.Equal(new[] { "DCUBE控件重新注册.", "LODOP控件重新注册.", "MwRFReader控件重新注册.", "SonicWaveNFC控件重新注册." }, Notices());
         }
     }
 }

@@ -18,12 +18,13 @@ namespace Belnevan.MyWebBrowser2
         public const string C_PlugInPrefix = "C_plugin_";
 
         private readonly CheckedListBox listPlugIns = new CheckedListBox();
+        private readonly Button btnClose = new Button();
 
         public PlugInConfigForm()
         {
             this.Text = "插件设置";
             this.Size = new Size(320, 300);
-            this.StartPosition = FormStartPosition.CenterParent;
+            this.StartPosition = FormStartPosition.CenterScreen;
             this.MinimizeBox = false;
             this.MaximizeBox = false;
             this.ShowInTaskbar = false;
@@ -40,7 +41,13 @@ namespace Belnevan.MyWebBrowser2
             }
             this.listPlugIns.ItemCheck += (sender, e) => UserConfigHelper.AddUpdate(C_PlugInPrefix + this.listPlugIns.Items[e.Index],
                 (e.NewValue == CheckState.Checked).ToString());
+            this.btnClose.Text = "关闭";
+            this.btnClose.Dock = DockStyle.Bottom;
+            this.btnClose.DialogResult = DialogResult.OK;
+            this.AcceptButton = this.btnClose;
+            this.CancelButton = this.btnClose;
             this.Controls.Add(this.listPlugIns);
+            this.Controls.Add(this.btnClose);
         }
 
         public Form PlugForm

@@ -29,10 +29,12 @@ namespace Belnevan.MyWebBrowser2
             filters = container.ResolveAll<IWebNavigateFilter>().ToArray();
             processors = container.ResolveAll<IWebDocCompletedProcessor>().ToArray();
 
-            this.Size = new Size(900, 600);
+            this.Size = new Size(800, 540);
             this.textUrl.KeyPress += OnUrlKeyPress;
             this.toolStrip.Items.Add(this.textUrl);
             this.toolStrip.GripStyle = ToolStripGripStyle.Hidden;
+            // Mono's tool strip keeps a hosted control's own width in a wider item: give it the item's width.
+            this.toolStrip.LayoutCompleted += (sender, e) => this.textUrl.TextBox.Width = this.textUrl.Width;
             this.browser.Dock = DockStyle.Fill;
             this.browser.ScriptErrorsSuppressed = !SettingsHelper.Current.ShowScriptErrors;
             this.browser.StartNavigate += OnStartNavigate;

@@ -4,6 +4,8 @@ using System.Windows.Forms;
 using Belnevan.CommonService;
 using Belnevan.CommonService2;
 using Belnevan.DatabaseLibrary;
+using Belnevan.IECore;
+using Belnevan.MyWebBrowser2;
 using Belnevan.MyWebTools;
 using Belnevan.PrinterTool;
 using Belnevan.PrinterTool.UIReports;
@@ -72,6 +74,18 @@ namespace ClientMain
             container.RegisterType<IUserConfig, UserConfigImpl>(new ContainerControlledLifetimeManager());
             container.RegisterType<IMyLog, TextFileLogImpl>("TextFile", new ContainerControlledLifetimeManager());
             container.RegisterType<IQRCode, QRCodeForm>();
+
+            // The web form, the plug-in settings, and the page processors and navigate filter under their keys.
+            container.RegisterType<IWebForm2, WebForm>();
+            container.RegisterType<IWebForm, WebForm>();
+            container.RegisterType<IPlugInConfig, PlugInConfigForm>(new ContainerControlledLifetimeManager());
+            foreach (IWebDocCompletedProcessor processor in new IWebDocCompletedProcessor[] { new CompletedProcessor_AutoLogin(), new WebDocCmpl_Login(),
+                new CompletedProcessor_MachineInfo(), new CompletedProcessor_DCube(), new CompletedProcessor_Lodop(), new CompletedProcessor_MwRFReader(), new CompletedProcessor_SonicWaveNFC() })
+            {
+                container.RegisterInstance(processor.Key, processor);
+            }
+            IWebNavigateFilter filter = new NavFilter_IECacheProcessor();
+            container.RegisterInstance(filter.Key, filter);
 
             // The business services run on the program's database under every network mode's name:
             // the remote modes' servers can't be had here.
