@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -9,13 +8,18 @@ using Belnevan.CommonService2;
 using Belnevan.IECore;
 using Belnevan.MyWebBrowser2;
 using Belnevan.UIService;
+using ClientMain;
 using ClientMainUIImpl;
+using DevExpress.XtraBars;
 using Unity;
-using Unity.Lifetime;
 using Xunit;
 
 namespace Tests
 {
+    /// <summary>
+    /// The web part as Program.Start registers it: the web form, the plug-in settings, the page processors and the
+    /// navigate filter. Mono's WebBrowser has no page engine here, so no page loads or completes.
+    /// </summary>
     public class WebBrowserTests : IDisposable
     {
         const BindingFlags Hidden = BindingFlags.Instance | BindingFlags.NonPublic;
@@ -28,39 +32,33 @@ namespace Tests
             public bool DoProcessor(ExtendedWebBrowser browser, WebBrowserDocumentCompletedEventArgs e) { Runs.Add(browser); return true; }
         }
 
-        readonly IUnityContainer previous = MyAppContext.MainAppContainer;
-        readonly Form previousForm = MyAppContext.MainAppForm;
-        readonly string dir = Path.Combine(Path.GetTempPath(), "webbrowsertests-" + Guid.NewGuid().ToString("N"));
-        readonly IUnityContainer c = new UnityContainer();
-        readonly Form mainForm = new Form { IsMdiContainer = true };
+        MainForm form;
 
         public WebBrowserTests()
         {
-            c.RegisterInstance<IUserConfig>(new UserConfigImpl { ConfigFile = Path.Combine(dir, "UserConfig.xml") });
-            c.RegisterType<INotifyForm, NotifyForm>();
-            // Registered as the program's start registers them.
-            c.RegisterType<IWebForm2, WebForm>();
-            c.RegisterType<IWebForm, WebForm>();
-            c.RegisterType<IPlugInConfig, PlugInConfigForm>(new ContainerControlledLifetimeManager());
-            foreach (IWebDocCompletedProcessor processor in new IWebDocCompletedProcessor[] { new CompletedProcessor_AutoLogin(), new WebDocCmpl_Login(),
-                new CompletedProcessor_MachineInfo(), new CompletedProcessor_DCube(), new CompletedProcessor_Lodop(), new CompletedProcessor_MwRFReader(), new CompletedProcessor_SonicWaveNFC() })
-            {
-                c.RegisterInstance(processor.Key, processor);
-            }
-            IWebNavigateFilter filter = new NavFilter_IECacheProcessor();
-            c.RegisterInstance(filter.Key, filter);
-            MyAppContext.MainAppContainer = c;
-            MyAppContext.MainAppForm = mainForm;
-            mainForm.Show();
+            Open();
+        }
+
+        void Open()
+        {
+            form = Program.Start();
+            form.Show();
+            Application.DoEvents();
         }
 
         public void Dispose()
         {
-            MyAppContext.MainAppContainer = previous;
-            MyAppContext.MainAppForm = previousForm;
-            mainForm.Dispose();
-            c.Dispose();
-            if (Directory.Exists(dir)) Directory.Delete(dir, true);
+            form.Dispose();
+            UserConfigHelper.Delete(PlugInConfigForm.C_PlugInPrefix + "iecacheclear");
+            UserConfigHelper.Delete(PlugInConfigForm.C_PlugInPrefix + "recorder");
+        }
+
+        // A system menu item of the top panel (a field of TopPanelImpControl), clicked.
+        void ClickItem(string field)
+        {
+            TopPanelImpControl topPanel = (TopPanelImpControl)form.UnityContainer.Resolve<ITopPanel>();
+            BarItem item = (BarItem)typeof(TopPanelImpControl).GetField(field, Hidden).GetValue(topPanel);
+            typeof(BarItem).GetMethod("OnClick", Hidden).Invoke(item, new object[] { null });
         }
 
         // The notices shown, closed once read.
@@ -72,53 +70,43 @@ namespace Tests
             return texts;
         }
 
-        // A system menu item of the top panel, clicked.
-        static void Click(string handler)
+        static string Address(object webForm)
         {
-            using (TopPanelImpControl topPanel = new TopPanelImpControl())
-            {
-                typeof(TopPanelImpControl).GetMethod(handler, Hidden).Invoke(topPanel, new object[] { null, null });
-            }
-        }
-
-        static string Address(IWebForm2 form)
-        {
-            return ((Form)form).Controls.OfType<ToolStrip>().Single().Items.OfType<ToolStripSpringTextBox>().Single().Text;
+            return ((Form)webForm).Controls.OfType<ToolStrip>().Single().Items.OfType<ToolStripSpringTextBox>().Single().Text;
         }
 
         [Fact]
-        public void PlugInConfig_ListsTheRegisteredKeys_AndASwitchSetThereIsKeptAndReadBack()
+        public void PlugInSettings_ListsTheRegisteredKeys_AndASwitchSetThereIsKeptForTheNextStart()
         {
-            IPlugInConfig config = c.Resolve<IPlugInConfig>();
-            CheckedListBox list = config.PlugForm.Controls.OfType<CheckedListBox>().Single();
-            PrinterToolTests.Modal(() => Click("OnPlugInConfigClick"), form =>
+            IPlugInConfig config = form.UnityContainer.Resolve<IPlugInConfig>();
+            PrinterToolTests.Modal(() => ClickItem("barButtonItem3"), shown =>
             {
-                Assert.Same(config.PlugForm, form);
+                Assert.Same(config.PlugForm, shown);
+                CheckedListBox list = shown.Controls.OfType<CheckedListBox>().Single();
                 Assert.Equal(new[] { "aspxlogin", "phplogin", "machineinfo", "dcuberegister", "lodopregister", "mwrfreaderregister", "sonicwavenfcregister", "iecacheclear" },
                     list.Items.Cast<string>());
                 Assert.Equal(8, list.CheckedItems.Count);
                 list.SetItemChecked(list.Items.IndexOf("iecacheclear"), false);
-                form.Controls.OfType<Button>().Single().PerformClick();
+                shown.Controls.OfType<Button>().Single().PerformClick();
             });
-
             Assert.False(config.GetPlugInStatus("iecacheclear"));
             Assert.True(config.GetPlugInStatus("aspxlogin"));
-            Assert.Same(config, c.Resolve<IPlugInConfig>());
-            Assert.Equal("False", new UserConfigImpl { ConfigFile = Path.Combine(dir, "UserConfig.xml") }.GetValue(PlugInConfigForm.C_PlugInPrefix + "iecacheclear"));
-            using (PlugInConfigForm again = new PlugInConfigForm())
-            {
-                CheckedListBox list2 = again.Controls.OfType<CheckedListBox>().Single();
-                Assert.False(list2.GetItemChecked(list2.Items.IndexOf("iecacheclear")));
-                Assert.True(list2.GetItemChecked(list2.Items.IndexOf("aspxlogin")));
-            }
+
+            form.Dispose();
+            Open();
+            config = form.UnityContainer.Resolve<IPlugInConfig>();
+            Assert.False(config.GetPlugInStatus("iecacheclear"));
+            CheckedListBox again = config.PlugForm.Controls.OfType<CheckedListBox>().Single();
+            Assert.False(again.GetItemChecked(again.Items.IndexOf("iecacheclear")));
+            Assert.True(again.GetItemChecked(again.Items.IndexOf("aspxlogin")));
         }
 
         [Fact]
         public void IECoreTest_OpensTheWebFormAsMdiChild_AndHandsItTheText()
         {
-            Click("OnIECoreTestClick");
+            ClickItem("barButtonItem11");
 
-            IWebForm2 webForm = (IWebForm2)mainForm.ActiveMdiChild;
+            IWebForm2 webForm = (IWebForm2)form.ActiveMdiChild;
             Assert.IsType<ExtendedWebBrowser>(webForm.ActiveBrowser);
             string text = (string)typeof(TopPanelImpControl).Assembly.GetType("Licensing.LicenseLock").GetMethod("DecodeBase64Unicode", BindingFlags.Static | BindingFlags.NonPublic)
                 .Invoke(null, new object[] { "aAB0AHQAcAA6AC8ALwBzAGUALgAzADYAMAAuAGMAbgAvAHYANQAvAGkAZQBjAG8AcgBlAHQAZQBzAHQALgBoAHQAbQBsAA==" });
@@ -148,20 +136,21 @@ namespace Tests
         [Fact]
         public void WebForm_FiltersEachNavigation_OnlyWhileTheFilterIsOn()
         {
-            IWebForm webForm = c.Resolve<IWebForm>();
+            IWebForm webForm = form.UnityContainer.Resolve<IWebForm>();
+            WebBrowser browser = ((IWebForm2)webForm).ActiveBrowser;
+            MethodInfo navigating = typeof(ExtendedWebBrowser).GetMethod("OnNavigating", Hidden);
             webForm.Open(new Uri("http://example.com/a"));
-            Assert.StartsWith("http://example.com/a?extimeticks=", Address((IWebForm2)webForm));
-
-            // A navigation that the page starts: a changed address cancels it for the new one.
+            Assert.StartsWith("http://example.com/a?extimeticks=", Address(webForm));
+            // A navigation that a page starts: a changed address cancels it for the new one.
             WebBrowserNavigatingEventArgs e = new WebBrowserNavigatingEventArgs(new Uri("http://example.com/link"), "");
-            typeof(ExtendedWebBrowser).GetMethod("OnNavigating", Hidden).Invoke(((IWebForm2)webForm).ActiveBrowser, new object[] { e });
+            navigating.Invoke(browser, new object[] { e });
             Assert.True(e.Cancel);
 
             UserConfigHelper.AddUpdate(PlugInConfigForm.C_PlugInPrefix + "iecacheclear", "False");
             webForm.Open(new Uri("http://example.com/a"));
-            Assert.Equal("http://example.com/a", Address((IWebForm2)webForm));
+            Assert.Equal("http://example.com/a", Address(webForm));
             e = new WebBrowserNavigatingEventArgs(new Uri("http://example.com/link"), "");
-            typeof(ExtendedWebBrowser).GetMethod("OnNavigating", Hidden).Invoke(((IWebForm2)webForm).ActiveBrowser, new object[] { e });
+            navigating.Invoke(browser, new object[] { e });
             Assert.False(e.Cancel);
             ((Form)webForm).Dispose();
         }
@@ -170,10 +159,10 @@ namespace Tests
         public void WebForm_RunsTheCompletedProcessors_OnlyWhileTheirSwitchIsOn()
         {
             Recorder recorder = new Recorder();
-            c.RegisterInstance<IWebDocCompletedProcessor>(recorder.Key, recorder);
-            IWebForm2 webForm = c.Resolve<IWebForm2>();
+            form.UnityContainer.RegisterInstance<IWebDocCompletedProcessor>(recorder.Key, recorder);
+            IWebForm2 webForm = form.UnityContainer.Resolve<IWebForm2>();
             MethodInfo completed = typeof(WebBrowser).GetMethod("OnDocumentCompleted", Hidden);
-            // Here no page completes: the event is raised as the browser raises it. The page processors find no document.
+            // Raised as the browser raises it when a page completes; the page processors find no document.
             completed.Invoke(webForm.ActiveBrowser, new object[] { new WebBrowserDocumentCompletedEventArgs(new Uri("http://example.com/login.aspx?url=a")) });
             Assert.Equal(new[] { webForm.ActiveBrowser }, recorder.Runs);
             Assert.Empty(Notices());
@@ -187,10 +176,12 @@ namespace Tests
         [Fact]
         public void ActiveXProcessors_DoNothingWithoutAPage_AndRegisterUnregisteredControlsWithANotice()
         {
-            CompletedProcessor_ActiveXBase[] processors = { new CompletedProcessor_DCube(), new CompletedProcessor_Lodop(), new CompletedProcessor_MwRFReader(), new CompletedProcessor_SonicWaveNFC() };
+            IWebDocCompletedProcessor[] processors = { form.UnityContainer.Resolve<IWebDocCompletedProcessor>("dcuberegister"),
+                form.UnityContainer.Resolve<IWebDocCompletedProcessor>("lodopregister"), form.UnityContainer.Resolve<IWebDocCompletedProcessor>("mwrfreaderregister"),
+                form.UnityContainer.Resolve<IWebDocCompletedProcessor>("sonicwavenfcregister") };
             using (ExtendedWebBrowser browser = new ExtendedWebBrowser())
             {
-                foreach (CompletedProcessor_ActiveXBase processor in processors)
+                foreach (IWebDocCompletedProcessor processor in processors)
                 {
                     Assert.False(processor.DoProcessor(browser, null));
                     Assert.False(processor.DoProcessor(null, null));
@@ -198,7 +189,7 @@ namespace Tests
                 Assert.Empty(Notices());
 
                 // A page that carries the control: the control isn't registered here, so each registers it.
-                foreach (CompletedProcessor_ActiveXBase processor in processors)
+                foreach (IWebDocCompletedProcessor processor in processors)
                 {
                     string clsid = (string)typeof(CompletedProcessor_ActiveXBase).GetProperty("ActiveXCLSID", Hidden).GetValue(processor);
                     Assert.False(COMUtils.IsRegistered(clsid));
