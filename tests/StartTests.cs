@@ -26,11 +26,15 @@ namespace Tests
         static readonly Action<Form> Yes = f => f.DialogResult = DialogResult.Yes;
         static readonly Action<Form> No = f => f.DialogResult = DialogResult.No;
 
+        static readonly CacheInitMode ProgramCacheMode = MyAppContext.CacheRefreshMode;
+
         MainForm form;
 
         public StartTests()
         {
             ForgetSavedLayout();
+            // The cache is loaded by the tests' own clicks and calls, but in the test of the program's cache mode.
+            MyAppContext.CacheRefreshMode = CacheInitMode.WhenFirstUse;
             Open();
         }
 
@@ -58,6 +62,7 @@ namespace Tests
         {
             form.Dispose();
             ForgetSavedLayout();
+            MyAppContext.CacheRefreshMode = ProgramCacheMode;
         }
 
         TopPanelImpControl TopPanel
@@ -212,13 +217,7 @@ namespace Tests
             PrinterToolTests.Modal(() => ClickItem(SystemMenuItem(2)), No);
             Assert.Equal(0, CacheHelper.Count);
             PrinterToolTests.Modal(() => ClickItem(SystemMenuItem(2)), Yes);
-            DateTime end = DateTime.Now.AddSeconds(10);
-            while (CacheInitHelper.CacheItems.Keys.Any(k => !CacheHelper.Contains(k)) && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                Thread.Sleep(50);
-            }
-            Assert.All(CacheInitHelper.CacheItems.Keys, k => Assert.True(CacheHelper.Contains(k), k));
+            AssertCacheItemsLoaded(10);
 
             Form about = null;
             PrinterToolTests.Modal(() => ClickItem(SystemMenuItem(9)), f => { about = f; f.Close(); });
@@ -226,6 +225,31 @@ namespace Tests
 
             PrinterToolTests.Modal(() => ClickItem(SystemMenuItem(10)), No);
             Assert.True(form.Visible);
+        }
+
+        static void AssertCacheItemsLoaded(int seconds)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (CacheInitHelper.CacheItems.Keys.Any(k => !CacheHelper.Contains(k)) && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+            Assert.All(CacheInitHelper.CacheItems.Keys, k => Assert.True(CacheHelper.Contains(k), k));
+        }
+
+        [Fact]
+        public void CacheItems_LoadAsTheWindowOpens_ARefreshThatWaitsReturnsOnTheWindowsThreadWithThemLoaded()
+        {
+            Assert.Equal(new[] { "ci_tsysparm", "ci_tsysprtlist" }, CacheInitHelper.CacheItems.Keys.OrderBy(k => k));
+            MyAppContext.CacheRefreshMode = ProgramCacheMode;
+            CacheHelper.Flush();
+            Reopen();
+            AssertCacheItemsLoaded(10);
+
+            CacheHelper.Flush();
+            CacheInitHelper.RefreshAll_AllInOneNewThd(true);
+            AssertCacheItemsLoaded(0);
         }
 
         [Fact]

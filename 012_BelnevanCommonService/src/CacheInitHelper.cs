@@ -89,7 +89,11 @@ namespace Belnevan.CommonService
             td.Start();
             if (waitForEnd)
             {
-                td.Join();
+                // The worker adds the items on the main window's thread (AddInternal), which handles them while it waits.
+                while (!td.Join(20))
+                {
+                    Application.DoEvents();
+                }
             }
         }
 

@@ -43,6 +43,11 @@ namespace ClientMain
             container.RegisterInstance<IServiceContainer>(mainForm);
             container.RegisterInstance<IMainUIPresenter>(mainForm);
             mainForm.UIComposite();
+            // The registered cache items load as the main window opens, as the top panel's refresh loads them.
+            if ((MyAppContext.CacheRefreshMode & CacheInitMode.WhenAppStartup) == CacheInitMode.WhenAppStartup)
+            {
+                mainForm.Load += delegate { CacheInitHelper.RefreshAll_AllInOneNewThd(false); };
+            }
             return mainForm;
         }
 
