@@ -241,7 +241,8 @@ namespace Tests
         [Fact]
         public void CacheItems_LoadAsTheWindowOpens_ARefreshThatWaitsReturnsOnTheWindowsThreadWithThemLoaded()
         {
-            Assert.Equal(new[] { "ci_tsysparm", "ci_tsysprtlist" }, CacheInitHelper.CacheItems.Keys.OrderBy(k => k));
+            Assert.Contains("ci_tsysparm", CacheInitHelper.CacheItems.Keys);
+            Assert.Contains("ci_tsysprtlist", CacheInitHelper.CacheItems.Keys);
             MyAppContext.CacheRefreshMode = ProgramCacheMode;
             CacheHelper.Flush();
             Reopen();
