@@ -25,7 +25,7 @@ namespace Tests
                 MyAppContext.MainAppContainer.RegisterType<IMyCache, MyCacheManager>(new ContainerControlledLifetimeManager());
         }
 
-        static bool PumpUntil(Func<bool> condition, int milliseconds = 4000)
+        internal static bool PumpUntil(Func<bool> condition, int milliseconds = 4000)
         {
             DateTime end = DateTime.UtcNow.AddMilliseconds(milliseconds);
             while (!condition())

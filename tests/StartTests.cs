@@ -217,7 +217,8 @@ namespace Tests
             PrinterToolTests.Modal(() => ClickItem(SystemMenuItem(2)), No);
             Assert.Equal(0, CacheHelper.Count);
             PrinterToolTests.Modal(() => ClickItem(SystemMenuItem(2)), Yes);
-            AssertCacheItemsLoaded(10);
+            CacheTests.PumpUntil(CacheItemsLoaded, 10000);
+            AssertCacheItemsLoaded();
 
             Form about = null;
             PrinterToolTests.Modal(() => ClickItem(SystemMenuItem(9)), f => { about = f; f.Close(); });
@@ -227,14 +228,13 @@ namespace Tests
             Assert.True(form.Visible);
         }
 
-        static void AssertCacheItemsLoaded(int seconds)
+        static bool CacheItemsLoaded()
         {
-            DateTime end = DateTime.Now.AddSeconds(seconds);
-            while (CacheInitHelper.CacheItems.Keys.Any(k => !CacheHelper.Contains(k)) && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                Thread.Sleep(50);
-            }
+            return CacheInitHelper.CacheItems.Keys.All(CacheHelper.Contains);
+        }
+
+        static void AssertCacheItemsLoaded()
+        {
             Assert.All(CacheInitHelper.CacheItems.Keys, k => Assert.True(CacheHelper.Contains(k), k));
         }
 
@@ -246,11 +246,12 @@ namespace Tests
             MyAppContext.CacheRefreshMode = ProgramCacheMode;
             CacheHelper.Flush();
             Reopen();
-            AssertCacheItemsLoaded(10);
+            CacheTests.PumpUntil(CacheItemsLoaded, 10000);
+            AssertCacheItemsLoaded();
 
             CacheHelper.Flush();
             CacheInitHelper.RefreshAll_AllInOneNewThd(true);
-            AssertCacheItemsLoaded(0);
+            AssertCacheItemsLoaded();
         }
 
         [Fact]
@@ -269,11 +270,7 @@ namespace Tests
             File.WriteAllText(updater, "#!/bin/sh\necho \"$@\" > " + ran + "\n");
             System.Diagnostics.Process.Start("chmod", "+x " + updater).WaitForExit();
             ClickItem(SystemMenuItem(6));
-            DateTime end = DateTime.Now.AddSeconds(10);
-            while (!File.Exists(ran) && DateTime.Now < end)
-            {
-                Thread.Sleep(50);
-            }
+            CacheTests.PumpUntil(() => File.Exists(ran), 10000);
             Assert.Equal(Application.ExecutablePath, File.ReadAllText(ran).Trim());
         }
 
@@ -285,12 +282,7 @@ namespace Tests
             NotifyForm notice = Application.OpenForms.OfType<NotifyForm>().Last();
             Assert.True(notice.Visible);
             Assert.Contains("第一行\n第二行", notice.Controls.OfType<Label>().Select(l => l.Text));
-            DateTime end = DateTime.Now.AddMilliseconds(NotifyForm.AutoCloseMilliseconds + 3000);
-            while (!notice.IsDisposed && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                Thread.Sleep(50);
-            }
+            CacheTests.PumpUntil(() => notice.IsDisposed, NotifyForm.AutoCloseMilliseconds + 3000);
             Assert.True(notice.IsDisposed);
         }
     }
