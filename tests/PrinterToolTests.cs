@@ -5,7 +5,6 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using Belnevan.CommonService;
 using Belnevan.DatabaseLibrary;
@@ -99,9 +98,8 @@ namespace Tests
         /// <summary>The print log is written on a task of its own: waits for it.</summary>
         static int RecordsAfterPrint(int expected)
         {
-            for (int i = 0; i < 100 && Records() < expected; i++)
-                Thread.Sleep(50);
-            Thread.Sleep(100);
+            CacheTests.PumpUntil(() => Records() >= expected, 5000);
+            CacheTests.PumpUntil(() => false, 100);
             return Records();
         }
 
