@@ -29,7 +29,6 @@ namespace Tests
         public void Dispose()
         {
             qr.QRFrom.Dispose();
-            container.Dispose();
         }
 
         T Get<T>(string field)
