@@ -219,6 +219,20 @@ namespace Tests
             t.Rows[1]["parmvalue"] = "lost";
             Assert.False(ParmAdapter().Update(t));
             Assert.Equal("P1=changed;", Parms());
+
+            // one adapter saves again and again, with a transaction of its own or without one
+            MyDbUpdateAdapter adapter = ParmAdapter();
+            t = DirectDbHelper.FillData("select cmpyid, parmid, parmvalue from tsysparm where cmpyid = 'T005'", CommandType.Text, new DataTable());
+            foreach (bool usingTrans in new[] { true, true, false })
+            {
+                t.Rows[0]["parmvalue"] = "saved " + usingTrans;
+                Assert.True(adapter.Update(t, usingTrans));
+            }
+            Assert.Equal("P1=saved False;", Parms());
+            object id;
+            adapter.NewIdentity = 7;
+            Assert.True(adapter.UpdateAndGetID(t, true, out id));
+            Assert.Null(id);
         }
 
         [Fact]

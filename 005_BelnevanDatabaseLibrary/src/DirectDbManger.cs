@@ -217,25 +217,16 @@ namespace Belnevan.DatabaseLibrary
                 cmd.CommandText = cmdtext;
                 SetParameter(cmd, parms);
 
-                DbTransaction trans = null;
                 DbDataReader res = null;
                 try
                 {
                     conn.Open();
-                    trans = conn.BeginTransaction();
-                    cmd.Transaction = trans;
-                    // CloseConnection ties the connection's lifetime to the reader.
+                    // CloseConnection ties the connection's lifetime to the reader. No transaction
+                    // is opened: it could not be committed while the reader is still open.
                     res = cmd.ExecuteReader(CommandBehavior.CloseConnection);
-                    trans.Commit();
                 }
                 catch (Exception e)
                 {
-                    // A reader that fails with CloseConnection has closed the connection, and its
-                    // transaction with it (Connection is then null).
-                    if (null != trans && null != trans.Connection)
-                    {
-                        trans.Rollback();
-                    }
                     conn.Dispose();
                     LogHelper.RunLogger(e.Message, e, cmdtext);
                 }

@@ -85,15 +85,13 @@ namespace Belnevan.DatabaseLibrary
             }
             #endregion
 
-            #region Actual Data Command Method
-            // The commands are built after the transaction starts, because GetDbCommand attaches
-            // the current Trans to each command.
-            DbDataAdapter adapter = CreateDbDataAdapter();
-            #endregion
-
             #region [ Not Use DbTransaction ] & [ Use DbTransaction ]
             try
             {
+                // The commands are built after the transaction starts, because GetDbCommand
+                // attaches the current Trans to each command. A failure here rolls it back too.
+                DbDataAdapter adapter = CreateDbDataAdapter();
+
                 // DbDataAdapter.Update throws DBConcurrencyException when a command affects zero
                 // rows, so that case takes the rollback path.
                 adapter.Update(table);
@@ -185,34 +183,33 @@ namespace Belnevan.DatabaseLibrary
             }
             #endregion
 
-            #region Actual Data Command Method
-            DbDataAdapter adapter = CreateDbDataAdapter();
-
-            // for MSSQL
-            if (dbType == DbProviderType.SqlServer)
-            {
-                // The handler is attached only for the SqlClient adapter, so on other providers id
-                // comes back as whatever NewIdentity already held.
-                if (adapter is SqlDataAdapter)
-                {
-                    SqlDataAdapter sqlAdapter = adapter as SqlDataAdapter;
-
-                    sqlAdapter.RowUpdated += new SqlRowUpdatedEventHandler(OnRowUpdated);
-                }
-            }
-            #endregion
-
             #region [ Not Use DbTransaction ] & [ Use DbTransaction ]
             try
             {
+                DbDataAdapter adapter = CreateDbDataAdapter();
+
+                // for MSSQL
+                if (dbType == DbProviderType.SqlServer)
+                {
+                    // The handler is attached only for the SqlClient adapter, so on other
+                    // providers id comes back null.
+                    if (adapter is SqlDataAdapter)
+                    {
+                        SqlDataAdapter sqlAdapter = adapter as SqlDataAdapter;
+
+                        sqlAdapter.RowUpdated += new SqlRowUpdatedEventHandler(OnRowUpdated);
+                    }
+                }
+
+                NewIdentity = null;
                 adapter.Update(table);
 
                 if (UsingTrans)
                 {
                     this.CommitTransaction();
                 }
-                // NewIdentity is never reset before the update, so a table with no inserted rows
-                // returns the identity from an earlier call.
+                // NewIdentity is reset before the update, so a table with no inserted rows returns
+                // null.
                 id = this.NewIdentity;
                 return true;
             }
@@ -280,8 +277,9 @@ namespace Belnevan.DatabaseLibrary
             {                
                 Trans.Commit();
                 // The connection is closed only when a transaction exists, so a connection without
-                // one stays open.
+                // one stays open. The finished transaction is not handed to later commands.
                 this.Connection.Close(); 
+                Trans = null;
             }
         }
 
@@ -289,8 +287,15 @@ namespace Belnevan.DatabaseLibrary
         {
             if (null != Trans)
             {
-                Trans.Rollback();
-                this.Connection.Close(); 
+                try
+                {
+                    Trans.Rollback();
+                }
+                finally
+                {
+                    this.Connection.Close();
+                    Trans = null;
+                }
             }
         }
         #endregion
@@ -302,10 +307,19 @@ namespace Belnevan.DatabaseLibrary
         /// <returns>DbDataAdapter</returns>
         private DbDataAdapter CreateDbDataAdapter()
         {
+            // The commands of an earlier call give up the items' parameters, which a parameter
+            // collection holds one at a time, and a missing or unused item leaves no command.
+            foreach (DbCommand old in new DbCommand[] { InsertCommand, UpdateCommand, DeleteCommand })
+            {
+                if (null != old)
+                {
+                    old.Parameters.Clear();
+                }
+            }
+            InsertCommand = UpdateCommand = DeleteCommand = null;
+
             if (null != InsertItem && InsertItem.IsUsed)
             {
-                // A command item that is missing or not marked IsUsed leaves the command from an
-                // earlier call in place, and that command still carries its old transaction.
                 InsertCommand = GetDbCommand();
                 SetUpDbCommand(InsertCommand, InsertItem);
             }
