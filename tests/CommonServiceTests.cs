@@ -122,6 +122,12 @@ namespace Tests
             Assert.Equal(cypher, UserConfigHelper.EncryptConnectionString(cypher));
             Assert.Equal(plain, UserConfigHelper.DecryptConnectionString(cypher));
             Assert.Equal(plain, UserConfigHelper.DecryptConnectionString(plain));
+
+            // one pair, with no ";", as long as base64 could be
+            const string dsn = "DSN=ClientMain01";
+            Assert.NotEqual(dsn, UserConfigHelper.EncryptConnectionString(dsn));
+            Assert.Equal(dsn, UserConfigHelper.DecryptConnectionString(UserConfigHelper.EncryptConnectionString(dsn)));
+            Assert.Equal(dsn, UserConfigHelper.DecryptConnectionString(dsn));
         }
 
         [Fact]

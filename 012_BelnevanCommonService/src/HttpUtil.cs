@@ -159,9 +159,10 @@ namespace Belnevan.CommonService
                 if (!string.IsNullOrEmpty(postContent))
                 {//写Post body
                     byte[] data = Encoding.UTF8.GetBytes(postContent);
-                    Stream reqStream = request.GetRequestStream();
-                    reqStream.Write(data, 0, data.Length);
-                    reqStream.Close();
+                    using (Stream reqStream = request.GetRequestStream())
+                    {
+                        reqStream.Write(data, 0, data.Length);
+                    }
                 }
 
                 using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())

@@ -102,9 +102,9 @@ namespace Belnevan.CommonService
         }
         private static bool IsCypherConnValue(string value)
         {
-            // Heuristic: any value without ';' whose length is a multiple of 4 counts as
-            // ciphertext, so e.g. a 12-character plain string with no ';' is treated as encrypted.
-            bool result = !value.Contains(";") && ((value.Length % 4) == 0);
+            // Heuristic: a value without ';' whose length is a multiple of 4 counts as ciphertext,
+            // unless it holds a '=' before its base64 padding, as a "key=value" pair does.
+            bool result = !value.Contains(";") && ((value.Length % 4) == 0) && !value.TrimEnd('=').Contains("=");
             return result;
         }
 

@@ -63,9 +63,9 @@ namespace Belnevan.CommonService.ApiConfiguration
             if (other == null)
             { return false; }
 
-            // Equality compares hashes only, so items that collide are treated as equal.
-            // Equals(object) is not overridden, which leaves Distinct on the default comparer.
-            return this.GetHashCode() == other.GetHashCode();
+            // Equality compares type, name and taskId. Equals(object) is not overridden, which
+            // leaves Distinct on the default comparer.
+            return this.Type == other.Type && this.Name == other.Name && this.TaskId == other.TaskId;
         }
     }
 }

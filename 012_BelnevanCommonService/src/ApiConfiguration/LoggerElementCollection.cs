@@ -16,10 +16,10 @@ namespace Belnevan.CommonService.ApiConfiguration
         /// <returns></returns>
         protected override object GetElementKey(ConfigurationElement element)
         {
-            // The key is LoggerElement's hash of type, name and taskId, so entries with the same
-            // three values collapse into one entry, and unrelated entries can also collapse if
-            // their hashes collide.
-            return ((LoggerElement)element).GetHashCode();
+            // The key is the element's type, name and taskId, so only entries with the same three
+            // values collapse into one entry.
+            LoggerElement logger = (LoggerElement)element;
+            return System.Tuple.Create(logger.Type, logger.Name, logger.TaskId);
         }
 
         /// <summary>配置项的集合类型。</summary>
