@@ -158,6 +158,11 @@ namespace Tests
             Assert.Equal("a_exp", expired.Key);
             Assert.Equal("x", ((MyCacheStoredItem)expired.Value).Value);
             Assert.Equal(MyCacheItemRemovedReason.Removed, removed.Reason);
+
+            // the window that carried a removal's callback is released with it
+            var action = new MyCacheItemRefreshActionImpl(new RefreshRecorder());
+            action.Refresh("a_win", new MyCacheStoredItem("a_win", 3), Microsoft.Practices.EnterpriseLibrary.Caching.CacheItemRemovedReason.Removed);
+            Assert.True(action.IsDisposed);
         }
 
         [Fact]

@@ -57,6 +57,9 @@ namespace CachingLibrary
                     // stored wrapper, not the unwrapped value.
                     this.impl.Refresh(removedKey, expiredValue, myRemovedReason);
                 }
+
+                // The item has left the cache, so this action's window is released.
+                this.Dispose();
             }));
         }
     }
