@@ -65,10 +65,11 @@ namespace Tests
             get { return (Bitmap)Get<PictureBox>("picEncode").Image; }
         }
 
+        // A copy: the form disposes the picture that the next encode replaces.
         Bitmap Click()
         {
             Run(() => Get<Button>("btnEncode").PerformClick());
-            return Image;
+            return Image == null ? null : new Bitmap(Image);
         }
 
         static Result Decode(Bitmap image)
@@ -162,6 +163,15 @@ namespace Tests
             Get<ComboBox>("cboVersion").SelectedIndex = -1;
             Assert.Equal("abc", Decode(Click()).Text);
             Assert.Equal(new[] { Warning("SQBuAHYAYQBsAGkAZAAgAHYAZQByAHMAaQBvAG4AIAAhAA==") }, warnings);
+
+            // text too long for the version warns, and the picture stays
+            warnings.Clear();
+            Bitmap shown = Image;
+            Get<ComboBox>("cboVersion").SelectedIndex = 0;
+            Get<TextBox>("txtEncodeData").Text = new string('a', 100);
+            Click();
+            Assert.Same(shown, Image);
+            Assert.Single(warnings);
         }
     }
 }

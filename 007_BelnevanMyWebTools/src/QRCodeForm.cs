@@ -101,8 +101,22 @@ namespace Belnevan.MyWebTools
                 else if (level == LicenseLock.DecodeBase64Unicode("SAA="))
                     enc.QRCodeErrorCorrect = QRCodeEncoder.ERROR_CORRECTION.H;
                 String encodeString = this.txtEncodeData.Text;
-                Image image = enc.Encode(encodeString);
+                // The encoder throws when the text does not fit the version or the mode, or the
+                // size is zero: the user is told and the picture stays as it was.
+                Image image;
+                try
+                {
+                    image = enc.Encode(encodeString);
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message);
+                    return;
+                }
+                Image old = this.picEncode.Image;
                 this.picEncode.Image = image;
+                if (null != old)
+                    old.Dispose();
             }
         }
                
