@@ -240,7 +240,18 @@ namespace Tests
 
             DirectDbHelper.ExecuteNonQuery("update tsysprtlist set isdefault = 1 where dirid = '" + Dir + "'", CommandType.Text);
             CacheInitHelper.RefreshItemByKey(CacheItem_ci_tsysprtlist.CacheKey);
+            // a print that fails (here the page can't be written) warns and reports false
             File.Delete(Page);
+            Directory.CreateDirectory(Page);
+            try
+            {
+                Assert.Single(Modal(() => printed = Bill.DirectPrint(Bill7(), Dir), Yes));
+                Assert.False(printed);
+            }
+            finally
+            {
+                Directory.Delete(Page);
+            }
             Assert.True(Bill.DirectPrint(Bill7(), Dir));
             Assert.True(File.Exists(Page));
             Assert.Equal(1, RecordsAfterPrint(1));

@@ -260,8 +260,8 @@ namespace Belnevan.PrinterTool
                 xrReport.PrintingSystem.ShowMarginsWarning = false;
             }
 
-            // Any exception from Print is discarded, so this overload returns true whether or not
-            // printing succeeded.
+            xrReport.Watermark.ShowBehind = true;
+            // A failed print is shown to the user and returns false.
             try
             {
                 if (!string.IsNullOrEmpty(printerName))
@@ -273,11 +273,12 @@ namespace Belnevan.PrinterTool
                     xrReport.Print();
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                MsgBoxHelper.ShowWarning(ex.Message);
+                return false;
             }
 
-            xrReport.Watermark.ShowBehind = true;
             return true;
         }
 

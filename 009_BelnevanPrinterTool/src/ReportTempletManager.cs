@@ -142,6 +142,7 @@ namespace Belnevan.PrinterTool
                 PrintHelper.RefreshPrintData();
                 ReLoadData();
             }
+            frm.Dispose();
         }
 
         private void buttonEdt_Click(object sender, EventArgs e)
@@ -274,10 +275,8 @@ namespace Belnevan.PrinterTool
                 // the new one.
                 data.TSysPrtList.Clear();
                 _Extender.MyMerge(data,data.TSysPrtList.TableName,tempdata);
-
-                frm.Dispose();
-
             }
+            frm.Dispose();
         }
 
         #endregion

@@ -67,7 +67,7 @@ namespace Belnevan.PrinterTool
 
             //更新报表名称
             bool ret = true;
-            if (!newName.Equals(this.FmtName, StringComparison.OrdinalIgnoreCase))
+            if (!newName.Equals(this.FmtName, StringComparison.Ordinal))
             {
                 string updateReportList = string.Format(UpdateReportListFormat, EscapeSql(newName), EscapeSql(this.DirId), EscapeSql(this.FmtName));
                 string updateReport = string.Format(UpdateReportFormat, EscapeSql(newName), EscapeSql(this.DirId), EscapeSql(this.FmtName));
