@@ -189,7 +189,7 @@ namespace Tests
                 {
                     Check(f, "checkPrintRowHeaders", false);
                     Find<Button>(f, b => b.Name == "buttonOK").PerformClick();
-                    Assert.True(f.Visible && File.Exists(path));
+                    Assert.True(f.Visible && !File.Exists(path));
                     Assert.Empty(finished);
                     Check(f, "checkPrintRowHeaders", true);
                 }),

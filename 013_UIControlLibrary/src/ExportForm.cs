@@ -360,9 +360,8 @@ namespace UIControlLibrary
                 if (saveFileDialog1.ShowDialog() == DialogResult.OK)
                 {
                         string filename = saveFileDialog1.FileName;
-                        this.CurrentGrid.ExportToXls(filename);
-                        // This check runs after ExportToXls, so the file already exists when the
-                        // message is shown. Returning here keeps the dialog open for another try.
+                        // This check runs before ExportToXls, so a refused file is not written.
+                        // Returning here keeps the dialog open for another try.
                         if (IfShowStylePic && !checkPrintRowHeaders.Checked)
                         {
                             DevMsgBox.Show("导出图片Execl必须显示行标题!", "系统提示");
@@ -370,6 +369,7 @@ namespace UIControlLibrary
                             this.buttonOK.Enabled = true;
                             return;
                         }
+                        this.CurrentGrid.ExportToXls(filename);
                         // In image mode the file name goes to ExportFinishEvent subscribers
                         // instead of showing the completion message.
                         if (IfShowStylePic)
