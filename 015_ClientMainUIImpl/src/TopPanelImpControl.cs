@@ -308,7 +308,7 @@ namespace ClientMainUIImpl
 			}
 			// The panel is placed only once. The host is cleared so this panel is its only child,
 			// and it fills the host.
-			if (!iServiceContainer.ContainerForm.Controls.Contains(this))
+			if (!iServiceContainer.TopStandaloneControl.Controls.Contains(this))
 			{
 				// The host is made one pixel taller than this control.
 				iServiceContainer.TopStandaloneControl.Height = base.Height + 1;
@@ -821,7 +821,7 @@ namespace ClientMainUIImpl
 			this.barButtonItem11.Name = LicenseLock.DecodeBase64Unicode("YgBhAHIAQgB1AHQAdABvAG4ASQB0AGUAbQAxADEA");
 			this.barButtonItem11.ItemClick += new ItemClickEventHandler(this.OnIECoreTestClick);
 			this.barButtonItem12.Caption = LicenseLock.DecodeBase64Unicode("SoApWW+P9k4=");
-			this.barButtonItem12.Id = 20;
+			this.barButtonItem12.Id = 24;
 			this.barButtonItem12.Name = LicenseLock.DecodeBase64Unicode("YgBhAHIAQgB1AHQAdABvAG4ASQB0AGUAbQAxADIA");
 			this.barButtonItem12.ItemClick += new ItemClickEventHandler(this.OnChatClick);
 			this.barButtonItem13.Caption = LicenseLock.DecodeBase64Unicode("YgBhAHIAQgB1AHQAdABvAG4ASQB0AGUAbQAxADMA");
