@@ -162,6 +162,7 @@ namespace Belnevan.UtilityLibrary
                 if (ctl is FilterConditionControl)
                 {
                     myFlowLayoutPanel1.Controls.Remove(ctl);
+                    ctl.Dispose();
                     break;
                 }
             }

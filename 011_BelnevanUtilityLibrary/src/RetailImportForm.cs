@@ -34,7 +34,8 @@ namespace Belnevan.UtilityLibrary
                 this.textFile.Text = this.openFileDialog1.FileName;
                 this.myComboBox1.DataBindings.Clear();
                 // A null result from an unreadable file leaves the list empty, and the Count check
-                // below then skips selection.
+                // below then skips selection, so no table of the file before stays current.
+                this.CurSheetTable = null;
                 this.myComboBox1.DataSource = this.xlsreader.LoadSchemaFromFile(this.textFile.Text.Trim());
                 if (this.myComboBox1.Items.Count > 0)
                 {
