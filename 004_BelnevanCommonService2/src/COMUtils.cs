@@ -21,11 +21,12 @@ namespace Belnevan.CommonService2
             // The braces are doubled so Format emits literal braces, giving a key like
             // CLSID\{guid}; pass the clsid without braces.
             string path = string.Format("CLSID\\{{{0}}}", clsid);
-            // Only the key's presence is checked; the opened key is not disposed.
+            // Only the key's presence is checked; the opened key is closed again.
             RegistryKey registryKey = Registry.ClassesRoot.OpenSubKey(path);
             if (registryKey != null)
             {
                 result = true;
+                registryKey.Close();
             }
             return result;
         }
@@ -60,6 +61,10 @@ namespace Belnevan.CommonService2
                     result = true;
                 }
             }
+            if (process != null)
+            {
+                process.Dispose();
+            }
             return result;
         }
 
@@ -87,6 +92,10 @@ namespace Belnevan.CommonService2
                 {
                     result = true;
                 }
+            }
+            if (process != null)
+            {
+                process.Dispose();
             }
             return result;
         }
