@@ -129,13 +129,15 @@ namespace Belnevan.MyWebBrowser2
         {
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
             
-            ManagementClass mc = new ManagementClass("Win32_NetworkAdapterConfiguration");
-            ManagementObjectCollection moc = mc.GetInstances();
-            foreach (ManagementObject mo in moc)
+            using (ManagementClass mc = new ManagementClass("Win32_NetworkAdapterConfiguration"))
+            using (ManagementObjectCollection moc = mc.GetInstances())
             {
-                if (mo["IPEnabled"].ToString() == "True")
+                foreach (ManagementObject mo in moc)
                 {
-                    sb.Append(string.Format("{0};", mo["MacAddress"].ToString()));
+                    if (mo["IPEnabled"].ToString() == "True")
+                    {
+                        sb.Append(string.Format("{0};", mo["MacAddress"].ToString()));
+                    }
                 }
             }
             return sb.ToString();

@@ -27,7 +27,10 @@ namespace Belnevan.MyWebBrowser2
         public bool DoFilter(WebNavigateFilterEventArgs e)
         {
             string newurl = string.Empty;
+            // The tick goes before the fragment, which the browser does not send.
+            string fragment = e.innerEventArgs.Url.Fragment;
             string oldurl = e.innerEventArgs.Url.AbsoluteUri;
+            oldurl = oldurl.Substring(0, oldurl.Length - fragment.Length);
 
             if (oldurl.Contains("about:blank"))  return true;
             if (e.innerEventArgs.Url.IsFile) return true;
@@ -45,7 +48,7 @@ namespace Belnevan.MyWebBrowser2
                 newurl = oldurl + "?" + timeticks;
             }
 
-            e.innerEventArgs.Url = new Uri(newurl);
+            e.innerEventArgs.Url = new Uri(newurl + fragment);
             return true;
         }
 

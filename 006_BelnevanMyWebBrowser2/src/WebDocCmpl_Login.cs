@@ -3,6 +3,7 @@ using System.Linq;
 using Belnevan.IECore;
 using System.Windows.Forms;
 using Belnevan.CommonService;
+using System.Configuration;
 
 namespace Belnevan.MyWebBrowser2
 {
@@ -25,7 +26,11 @@ namespace Belnevan.MyWebBrowser2
             HtmlDocument doc = browser.Document;
             if (null == doc) return false;
 
-            if (browser.Url.ToString().ToLower().Contains("login"))
+            // Only a login page of the host named in appSettings "phploginhost" gets the user's
+            // id and password; no host set, no page gets them.
+            string host = ConfigurationManager.AppSettings[Key + "host"];
+            if (!string.IsNullOrEmpty(host) && browser.Url.Host.Equals(host, StringComparison.OrdinalIgnoreCase)
+                && browser.Url.ToString().ToLower().Contains("login"))
             {
                 HtmlElement userNameEle = doc.All["user_name"];
                 if (null != userNameEle)

@@ -82,7 +82,16 @@ namespace Belnevan.MyWebBrowser2
             {
                 for (int i = 0; i < doc.Window.Frames.Count; i++)
                 {
-                    HtmlDocument f = doc.Window.Frames[i].Document;
+                    // A frame from another domain refuses its document; it is not searched.
+                    HtmlDocument f;
+                    try
+                    {
+                        f = doc.Window.Frames[i].Document;
+                    }
+                    catch (UnauthorizedAccessException)
+                    {
+                        continue;
+                    }
                     result = IsIncCLSID(f, clsid);
                     if (result) { break; }
                 }
@@ -106,11 +115,14 @@ namespace Belnevan.MyWebBrowser2
                 ConnectionOptions mConn = new ConnectionOptions();
                 ManagementScope mScope = new ManagementScope("\\\\localhost", mConn);
                 ObjectQuery mQuery = new ObjectQuery("select AddressWidth from Win32_Processor");
-                ManagementObjectSearcher mSearcher = new ManagementObjectSearcher(mScope, mQuery);
-                ManagementObjectCollection mObjectCollection = mSearcher.Get();
-                foreach (ManagementObject mObject in mObjectCollection)
+                using (ManagementObjectSearcher mSearcher = new ManagementObjectSearcher(mScope, mQuery))
+                using (ManagementObjectCollection mObjectCollection = mSearcher.Get())
                 {
-                    addressWidth = mObject["AddressWidth"].ToString();
+                    foreach (ManagementObject mObject in mObjectCollection)
+                    {
+                        addressWidth = mObject["AddressWidth"].ToString();
+                        mObject.Dispose();
+                    }
                 }
                 return int.Parse(addressWidth);
             }
