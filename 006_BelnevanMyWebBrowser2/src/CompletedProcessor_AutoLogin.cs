@@ -3,7 +3,6 @@ using System.Linq;
 using Belnevan.IECore;
 using Belnevan.CommonService;
 using System.Windows.Forms;
-using System.Configuration;
 
 namespace Belnevan.MyWebBrowser2
 {
@@ -30,11 +29,7 @@ namespace Belnevan.MyWebBrowser2
             {
                 ele_2.SetAttribute("value", MyAppContext.CurSubSysId.ToString());
             }
-            // As in WebDocCmpl_Login, the account goes only to the host named in appSettings
-            // "aspxloginhost".
-            string host = ConfigurationManager.AppSettings[Key + "host"];
-            if (!string.IsNullOrEmpty(host) && browser.Url.Host.Equals(host, StringComparison.OrdinalIgnoreCase)
-                && browser.Url.AbsoluteUri.Contains("login.aspx?url="))
+            if (WebDocCmpl_Login.IsAccountHost(browser.Url, Key) && browser.Url.AbsoluteUri.Contains("login.aspx?url="))
             {
                 AutoLoginWeb(doc);
             }

@@ -26,11 +26,7 @@ namespace Belnevan.MyWebBrowser2
             HtmlDocument doc = browser.Document;
             if (null == doc) return false;
 
-            // Only a login page of the host named in appSettings "phploginhost" gets the user's
-            // id and password; no host set, no page gets them.
-            string host = ConfigurationManager.AppSettings[Key + "host"];
-            if (!string.IsNullOrEmpty(host) && browser.Url.Host.Equals(host, StringComparison.OrdinalIgnoreCase)
-                && browser.Url.ToString().ToLower().Contains("login"))
+            if (IsAccountHost(browser.Url, Key) && browser.Url.ToString().ToLower().Contains("login"))
             {
                 HtmlElement userNameEle = doc.All["user_name"];
                 if (null != userNameEle)
@@ -54,6 +50,15 @@ namespace Belnevan.MyWebBrowser2
         }
 
      
+        /// <summary>
+        /// Only a page of the host named in appSettings key + "host" ("phploginhost",
+        /// "aspxloginhost") gets the user's id and password; no host set, no page gets them.
+        /// </summary>
+        internal static bool IsAccountHost(Uri url, string key)
+        {
+            string host = ConfigurationManager.AppSettings[key + "host"];
+            return !string.IsNullOrEmpty(host) && url.Host.Equals(host, StringComparison.OrdinalIgnoreCase);
+        }
 
     }
 }
